@@ -24,7 +24,7 @@ public class Engine : LogicBaseEngine
     public enum FirstModuleEnum
     {
         LoginModule,
-        MainSceneModule,
+        MainModule,
         CabinetProductionModule,
     }
     public FirstModuleEnum firstModule;            //程序preload资源完毕 第一个加载的模块
@@ -118,6 +118,7 @@ public class Engine : LogicBaseEngine
 
     protected override void OnUpdate()
     {
+        GetKeyActionListen();
     }
 
     private void PauseGame()

@@ -26,7 +26,7 @@ public class UnReOpreateContent
     /// <returns></returns>
     public Transform GetCurrent_m_obj()
     {
-        GameObject elem = null;
+        GameObject elem = GameObject.Find(m_obj_elemObjUniqueName);
         if (elem)
         {
             return elem.transform;

@@ -1,0 +1,6 @@
+/// <summary>
+/// 可撤销的适配命令
+/// </summary>
+public interface IUndoAdaptor : ICommand, IAdaptor
+{
+}

@@ -1,0 +1,121 @@
+// Stand-in only, not part of Unity's API: what a host does for the engine. It supplies the scenes' content and the
+// assets that Resources loads, runs the frames and hands in input. The game's own code never calls it.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
+        internal static readonly Dictionary<string, Func<Object>> s_assets = new Dictionary<string, Func<Object>>();
+        static readonly HashSet<KeyCode> s_pressed = new HashSet<KeyCode>();
+
+        // 打印界面上设置的文字与播放的声音
+        public static bool echo;
+
+        public static bool hasQuit { get; private set; }
+
+        // 场景内容：加载该场景时运行 build，它新建的对象属于这个场景
+        public static void AddScene(string name, Action build)
+        {
+            s_scenes[name] = build;
+        }
+
+        // Resources.Load(path) 的内容，第一次加载时构建
+        public static void AddAsset(string path, Func<Object> build)
+        {
+            s_assets[path] = build;
+        }
+
+        public static void Step(float deltaTime = 1f / 60f)
+        {
+            Time.s_frameCount++;
+            Time.s_deltaTime = deltaTime;
+            Time.s_time += deltaTime;
+            Input.s_down.UnionWith(s_pressed);
+            Input.s_held.UnionWith(s_pressed);
+            PlayerLoop.Frame();
+            Input.s_held.ExceptWith(s_pressed);
+            Input.s_down.Clear();
+            s_pressed.Clear();
+            if (Application.s_quitRequested && !hasQuit)
+            {
+                hasQuit = true;
+                PlayerLoop.SendToAll("OnApplicationQuit");
+            }
+        }
+
+        public static void Run(float seconds, float deltaTime = 1f / 60f)
+        {
+            for (float t = 0f; t < seconds && !hasQuit; t += deltaTime)
+            {
+                Step(deltaTime);
+            }
+        }
+
+        // 按下一个键，持续下一帧
+        public static void PressKey(KeyCode key)
+        {
+            s_pressed.Add(key);
+        }
+
+        // 像指针一样点击：对象须激活，带碰撞体时须启用；点击交给它或最近的父对象上的 IPointerClickHandler
+        public static bool Click(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy)
+            {
+                return false;
+            }
+            Collider collider = go.GetComponent<Collider>();
+            if (collider != null && !collider.enabled)
+            {
+                return false;
+            }
+            PointerEventData data = new PointerEventData(null);
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                IPointerClickHandler[] handlers = t.GetComponents<IPointerClickHandler>();
+                if (handlers.Length > 0)
+                {
+                    foreach (IPointerClickHandler h in handlers)
+                    {
+                        if (((Behaviour)h).isActiveAndEnabled)
+                        {
+                            h.OnPointerClick(data);
+                        }
+                    }
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public static void Pause(bool paused)
+        {
+            PlayerLoop.SendToAll("OnApplicationPause", paused);
+        }
+
+        public static void Focus(bool focused)
+        {
+            PlayerLoop.SendToAll("OnApplicationFocus", focused);
+        }
+
+        // 回到开机时的状态：销毁所有对象，时间与输入清零
+        public static void Reset()
+        {
+            PlayerLoop.Reset();
+            SceneManagement.SceneManager.Reset();
+            Resources.Reset();
+            Time.s_time = 0f;
+            Time.s_frameCount = 0;
+            s_pressed.Clear();
+            Input.s_held.Clear();
+            Input.s_down.Clear();
+            Application.s_quitRequested = false;
+            hasQuit = false;
+            GL.s_vertices.Clear();
+        }
+    }
+}
