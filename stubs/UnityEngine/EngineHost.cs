@@ -12,10 +12,18 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Func<Object>> s_assets = new Dictionary<string, Func<Object>>();
         static readonly HashSet<KeyCode> s_pressed = new HashSet<KeyCode>();
 
-        // 打印界面上设置的文字与播放的声音
+        // 打印显示、隐藏、关闭的对象，界面上设置的文字与播放的声音
         public static bool echo;
 
         public static bool hasQuit { get; private set; }
+
+        internal static void Echo(string what, GameObject go)
+        {
+            if (echo && go != null && !go.m_isAsset && !PlayerLoop.IsBuilding)
+            {
+                Console.WriteLine(what + go.name);
+            }
+        }
 
         // 场景内容：加载该场景时运行 build，它新建的对象属于这个场景
         public static void AddScene(string name, Action build)

@@ -88,6 +88,7 @@ namespace UnityEngine
             }
             bool was = activeInHierarchy;
             m_activeSelf = value;
+            EngineHost.Echo(value ? "[active] " : "[hidden] ", this);
             if (was != activeInHierarchy)
             {
                 PlayerLoop.OnActiveChanged(this, !was);

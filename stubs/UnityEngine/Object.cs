@@ -184,6 +184,7 @@ namespace UnityEngine
             {
                 PlayerLoop.EndBuild();
             }
+            EngineHost.Echo("[shown] ", root);
             PlayerLoop.Activate(root);
             return original is GameObject ? root : map[original];
         }
@@ -228,6 +229,11 @@ namespace UnityEngine
                         continue;
                     }
                     object value = f.GetValue(from);
+                    if (value == null && (f.FieldType == typeof(string) || typeof(IList).IsAssignableFrom(f.FieldType)))
+                    {
+                        // 序列化过的字符串、数组与列表不为 null
+                        value = f.FieldType == typeof(string) ? string.Empty : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType);
+                    }
                     if (!f.FieldType.IsValueType && value != null && !(value is string) && !(value is Object)
                         && !(value is IList) && !f.FieldType.IsDefined(typeof(SerializableAttribute), false))
                     {
@@ -297,6 +303,7 @@ namespace UnityEngine
         {
             if (!IsNull(obj))
             {
+                EngineHost.Echo("[closed] ", obj as GameObject);
                 PlayerLoop.ScheduleDestroy(obj, t);
             }
         }
@@ -305,6 +312,7 @@ namespace UnityEngine
         {
             if (!IsNull(obj))
             {
+                EngineHost.Echo("[closed] ", obj as GameObject);
                 PlayerLoop.DestroyNow(obj);
             }
         }

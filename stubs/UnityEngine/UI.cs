@@ -117,7 +117,7 @@ namespace UnityEngine.UI
             set
             {
                 m_Text = value ?? string.Empty;
-                if (EngineHost.echo)
+                if (EngineHost.echo && !PlayerLoop.IsBuilding)
                 {
                     Console.WriteLine("[text] " + name + ": " + m_Text);
                 }

@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+
+// Boots the game on the stand-in content as the host does, and plays it frame by frame.
+static class Play
+{
+    public static Engine Boot(Engine.FirstModuleEnum first = Engine.FirstModuleEnum.MainModule)
+    {
+        EngineHost.Reset();
+        Content.Register();
+        UGUIPanelUIManager.instance.ResetData();
+        Engine engine = new GameObject("Engine").AddComponent<Engine>();
+        engine.firstModule = first;
+        return engine;
+    }
+
+    public static bool Until(Func<bool> done, float seconds = 10f)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 1f / 60f)
+        {
+            EngineHost.Step();
+        }
+        return done();
+    }
+
+    public static bool Click(string name)
+    {
+        return EngineHost.Click(GameObject.Find(name));
+    }
+
+    public static bool Shown(string panel)
+    {
+        return UGUIPanelUIManager.instance.IsPanelShow(panel);
+    }
+
+    // 打开后再走一帧，让面板的 Start 完成初始化
+    public static void Open(string panel)
+    {
+        UGUIPanelUIManager.instance.ShowUIPanel(panel);
+        EngineHost.Step();
+    }
+
+    public static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    public static string Prompt
+    {
+        get { return GameObject.Find("Audio").GetComponent<AudioSource>().clip.name; }
+    }
+
+    public static double Score
+    {
+        get { return _Singleton<ScoreSingleManager>.Instance.GetScoreNumber(); }
+    }
+
+    public static void ToMain()
+    {
+        Boot();
+        Until(() => Shown("UP_Loading"));
+    }
+
+    public static void ToCasualty()
+    {
+        ToMain();
+        Until(() => GameObject.Find("zhuiloushoushang") != null && !Shown("UP_Loading"));
+    }
+
+    public static void ToUnderstanding()
+    {
+        ToCasualty();
+        Until(() => Shown("CheckInjuryPanel"));
+        Click("man_mesh");
+        Until(() => Shown("UnderstandingPanel"));
+        EngineHost.Step();
+    }
+
+    public static void ToProps()
+    {
+        ToUnderstanding();
+        Click("btn_notUnderstand");
+        EngineHost.Step();
+        Click("btn_bandage");
+        EngineHost.Step();
+    }
+}
