@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // Boots the game on the stand-in content as the host does, and plays it frame by frame.
@@ -18,6 +19,18 @@ static class Play
     {
         for (float t = 0f; t < seconds && !done(); t += 1f / 60f)
         {
+            EngineHost.Step();
+        }
+        return done();
+    }
+
+    // 与 socket 线程一起运行：每帧等一下真实时间
+    public static bool Live(Func<bool> done, float seconds = 5f)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            System.Threading.Thread.Sleep(15);
             EngineHost.Step();
         }
         return done();
@@ -53,6 +66,14 @@ static class Play
     public static double Score
     {
         get { return _Singleton<ScoreSingleManager>.Instance.GetScoreNumber(); }
+    }
+
+    // 记下引擎的日志
+    public static List<string> Logs()
+    {
+        List<string> logs = new List<string>();
+        Application.logMessageReceived += (text, stack, type) => logs.Add(text);
+        return logs;
     }
 
     public static void ToMain()
