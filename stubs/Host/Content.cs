@@ -1,6 +1,7 @@
 // Stand-in content, not the game's scenes or art: plain placeholders for the scenes AccountLogin, Main and
-// zhuiluoshoushang and for each panel prefab the scripts open, holding only the objects and components that the
-// scripts look up or hold in fields, under the names they look for. Art and sound are blank.
+// zhuiluoshoushang, for each panel prefab the scripts open and for the assets they load from Resources, holding only
+// the objects and components that the scripts look up or hold in fields, under the names they look for. Art and sound
+// are blank.
 using System;
 using LogicEngine.Scene;
 using UnityEngine;
@@ -14,6 +15,9 @@ public static class Content
         EngineHost.AddScene("AccountLogin", () => SceneRoot<LoginScene>().birthPos = new GameObject("birthPos", typeof(LoginView)).transform);
         EngineHost.AddScene("Main", BuildMain);
         EngineHost.AddScene("zhuiluoshoushang", BuildInjuryScene);
+
+        EngineHost.AddAsset("Pivot", () => new GameObject("Pivot", typeof(MeshRenderer)));
+        EngineHost.AddAsset(ResConfig.IMG_loadPicFail, () => new Texture2D(64, 64) { name = "loadPicFail" });
 
         Panel<LoadingUI>(ResConfig.Panel_LoadingUI, (p, ui) =>
         {

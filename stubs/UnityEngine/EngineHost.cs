@@ -47,6 +47,8 @@ namespace UnityEngine
             PlayerLoop.Frame();
             Input.s_held.ExceptWith(s_pressed);
             Input.s_down.Clear();
+            Array.Clear(Input.s_mouseDown, 0, 3);
+            Input.s_axes.Clear();
             s_pressed.Clear();
             if (Application.s_quitRequested && !hasQuit)
             {
@@ -67,6 +69,61 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             s_pressed.Add(key);
+        }
+
+        // 按住或松开一个键，直到再次调用
+        public static void SetKey(KeyCode key, bool held)
+        {
+            if (held)
+            {
+                Input.s_held.Add(key);
+            }
+            else
+            {
+                Input.s_held.Remove(key);
+            }
+        }
+
+        // 按住或松开鼠标键；按下的那一帧 GetMouseButtonDown 为 true
+        public static void SetMouseButton(int button, bool held)
+        {
+            Input.s_mouseDown[button] = held && !Input.s_mouseHeld[button];
+            Input.s_mouseHeld[button] = held;
+        }
+
+        public static void SetMousePosition(Vector3 position)
+        {
+            Input.s_mousePosition = position;
+        }
+
+        // 轴的值只在下一帧有效，如 "Mouse X"、"Mouse ScrollWheel"
+        public static void SetAxis(string axisName, float value)
+        {
+            Input.s_axes[axisName] = value;
+        }
+
+        public static void SetTouches(params Touch[] touches)
+        {
+            Input.s_touches = touches;
+        }
+
+        // 像指针一样拖动：开始、拖动 delta、结束，交给最近的带拖动处理的对象
+        public static void Drag(GameObject go, Vector2 delta)
+        {
+            PointerEventData data = new PointerEventData(null) { delta = delta };
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                IBeginDragHandler[] begins = t.GetComponents<IBeginDragHandler>();
+                IDragHandler[] drags = t.GetComponents<IDragHandler>();
+                IEndDragHandler[] ends = t.GetComponents<IEndDragHandler>();
+                if (begins.Length + drags.Length + ends.Length > 0)
+                {
+                    Array.ForEach(begins, h => h.OnBeginDrag(data));
+                    Array.ForEach(drags, h => h.OnDrag(data));
+                    Array.ForEach(ends, h => h.OnEndDrag(data));
+                    return;
+                }
+            }
         }
 
         // 像指针一样点击：对象须激活，带碰撞体时须启用；点击交给它或最近的父对象上的 IPointerClickHandler
@@ -121,6 +178,10 @@ namespace UnityEngine
             s_pressed.Clear();
             Input.s_held.Clear();
             Input.s_down.Clear();
+            Array.Clear(Input.s_mouseHeld, 0, 3);
+            Input.s_axes.Clear();
+            Input.s_touches = new Touch[0];
+            Input.s_mousePosition = Vector3.zero;
             Application.s_quitRequested = false;
             hasQuit = false;
             GL.s_vertices.Clear();

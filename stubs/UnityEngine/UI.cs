@@ -59,6 +59,7 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
+        public Vector2 delta { get; set; }
     }
 
     public struct RaycastResult
@@ -84,6 +85,11 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
     }
 }
 
@@ -169,10 +175,32 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public float value;
+        public class ScrollEvent : Events.UnityEvent<float>
+        {
+        }
+
+        float m_Value;
+        [NonSerialized] ScrollEvent m_OnValueChanged = new ScrollEvent();
+
+        public ScrollEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+        }
+
+        // 1 为顶部，0 为底部
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                m_Value = Mathf.Clamp01(value);
+                m_OnValueChanged.Invoke(m_Value);
+            }
+        }
     }
 
-    public class ScrollRect : UIBehaviour
+    // 竖直滚动：内容的轴心在顶部，顶部时 content 的 y 为 0，向下滚动时 y 增大；视口是自身的 RectTransform
+    public class ScrollRect : UIBehaviour, IDragHandler
     {
         public class ScrollRectEvent : Events.UnityEvent<Vector2>
         {
@@ -180,11 +208,46 @@ namespace UnityEngine.UI
 
         public RectTransform content;
         public Scrollbar verticalScrollbar;
-        ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
+        [NonSerialized] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         public ScrollRectEvent onValueChanged
         {
             get { return m_OnValueChanged; }
+        }
+
+        float hiddenHeight
+        {
+            get { return Mathf.Max(0f, content.sizeDelta.y - ((RectTransform)transform).sizeDelta.y); }
+        }
+
+        void OnEnable()
+        {
+            if (verticalScrollbar != null)
+            {
+                verticalScrollbar.onValueChanged.AddListener(SetVerticalNormalizedPosition);
+            }
+        }
+
+        void OnDisable()
+        {
+            if (verticalScrollbar != null)
+            {
+                verticalScrollbar.onValueChanged.RemoveListener(SetVerticalNormalizedPosition);
+            }
+        }
+
+        void SetVerticalNormalizedPosition(float value)
+        {
+            Vector3 p = content.localPosition;
+            content.localPosition = new Vector3(p.x, (1f - value) * hiddenHeight, p.z);
+            m_OnValueChanged.Invoke(new Vector2(0f, value));
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            content.localPosition += new Vector3(0f, eventData.delta.y, 0f);
+            float hidden = hiddenHeight;
+            m_OnValueChanged.Invoke(new Vector2(0f, hidden > 0f ? 1f - content.localPosition.y / hidden : 1f));
         }
 
         public void GraphicUpdateComplete()
