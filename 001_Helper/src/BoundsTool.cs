@@ -85,7 +85,7 @@ public class BoundsTool
         // orientation.
         _transform.eulerAngles = Vector3.zero;
         _transform.gameObject.SetActive(false);
-        Renderer[] _renderers = _transform.GetComponentsInChildren<Renderer>();
+        Renderer[] _renderers = _transform.GetComponentsInChildren<Renderer>(true);
 
         foreach (Renderer item in _renderers)
         {

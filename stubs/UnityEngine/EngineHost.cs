@@ -107,6 +107,12 @@ namespace UnityEngine
             Input.s_touches = touches;
         }
 
+        // GL 画下的顶点，已乘上当时的矩阵
+        public static IList<Vector3> glVertices
+        {
+            get { return GL.s_vertices.AsReadOnly(); }
+        }
+
         // 像指针一样拖动：开始、拖动 delta、结束，交给最近的带拖动处理的对象
         public static void Drag(GameObject go, Vector2 delta)
         {
