@@ -179,6 +179,12 @@ namespace UnityEngine
                 {
                     root.transform.SetParent(parent, false);
                 }
+                else
+                {
+                    // 没有父节点时，副本在原对象的世界位置与朝向
+                    root.transform.position = source.transform.position;
+                    root.transform.rotation = source.transform.rotation;
+                }
             }
             finally
             {

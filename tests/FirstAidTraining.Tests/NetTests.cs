@@ -15,6 +15,20 @@ public class NetTests : IDisposable
 {
     readonly GameServer m_server = new GameServer(0);
 
+    // 先走一遍连接与收发，免得第一次编译拖慢登录时的连接
+    static NetTests()
+    {
+        GameServer server = new GameServer(0);
+        server.Start();
+        using (TcpClient client = new TcpClient("127.0.0.1", server.Port))
+        {
+            byte[] hello = PackageConverter.ObjectToPackage(9999, new TestReq { my_name = "warm" }).ToBytes();
+            client.GetStream().Write(hello, 0, hello.Length);
+            PackageIn.Read(client.GetStream());
+        }
+        server.Stop();
+    }
+
     public NetTests()
     {
         m_server.Start();
@@ -97,9 +111,10 @@ public class NetTests : IDisposable
         {
             Play.Click("btn_sure");
             Assert.True(Play.Shown("Panel_NetWaiting"));
+            Assert.True(Play.Live(() => !Play.Shown("Panel_NetWaiting")));
             LoginProxy.recivedHeartInfoNum = 0;
             EngineHost.Step(5f);
-            Assert.True(Play.Live(() => LoginProxy.recivedHeartInfoNum > 0 && !Play.Shown("Panel_NetWaiting")));
+            Assert.True(Play.Live(() => LoginProxy.recivedHeartInfoNum > 0));
         }
         finally
         {

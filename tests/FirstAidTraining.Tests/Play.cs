@@ -8,6 +8,7 @@ static class Play
     public static Engine Boot(Engine.FirstModuleEnum first = Engine.FirstModuleEnum.MainModule)
     {
         EngineHost.Reset();
+        LogicEngine.Managers.SocketManager.instance.Close();
         Content.Register();
         UGUIPanelUIManager.instance.ResetData();
         Engine engine = new GameObject("Engine").AddComponent<Engine>();
