@@ -14,9 +14,7 @@ namespace DG.Tweening
     {
         Unset,
         Linear,
-        InQuad,
         OutQuad,
-        InOutQuad
     }
 
     public abstract class Tween
@@ -36,10 +34,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear:
                     return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 default:
                     return 1f - (1f - t) * (1f - t);
             }

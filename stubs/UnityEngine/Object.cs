@@ -47,11 +47,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_instanceID;
-        }
-
         // 被销毁的对象与 null 相等，且转为 bool 时为 false
         static bool IsNull(Object o)
         {

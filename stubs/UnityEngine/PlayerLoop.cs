@@ -10,16 +10,14 @@ namespace UnityEngine
     internal sealed class SceneData
     {
         internal string name;
-        internal int handle;
         internal bool isLoaded = true;
     }
 
     internal static class PlayerLoop
     {
-        internal static readonly SceneData s_dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", handle = -1 };
-        internal static SceneData s_activeScene = new SceneData { name = "Untitled", handle = 0 };
+        internal static readonly SceneData s_dontDestroyScene = new SceneData { name = "DontDestroyOnLoad" };
+        internal static SceneData s_activeScene = new SceneData { name = "Untitled" };
         static SceneData s_loadingScene;
-        static int s_lastSceneHandle;
         static int s_building;
         static bool s_buildingAsset;
         static bool s_endOfFrame;
@@ -140,11 +138,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool HasMessage(Behaviour b, string name, int argCount)
-        {
-            return FindMessage(b.GetType(), name, argCount) != null;
-        }
-
         internal static object Send(Behaviour b, string name, params object[] args)
         {
             MethodInfo m = FindMessage(b.GetType(), name, args.Length);
@@ -214,7 +207,8 @@ namespace UnityEngine
                 }
                 if (c is MonoBehaviour)
                 {
-                    StopCoroutines((MonoBehaviour)c, null, null);
+                    // 对象隐藏时它的协程停止
+                    s_coroutines.ForEach(co => co.m_done |= ReferenceEquals(co.m_owner, c));
                 }
             }
         }
@@ -253,16 +247,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine which, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_coroutines)
-            {
-                if (ReferenceEquals(c.m_owner, owner) && (which == null || ReferenceEquals(c, which)) && (routine == null || ReferenceEquals(c.m_routine, routine)))
-                {
-                    c.m_done = true;
-                }
-            }
-        }
 
         // 运行到下一个 yield，并记下要等待什么
         static void Step(Coroutine c)
@@ -370,16 +354,6 @@ namespace UnityEngine
                 return;
             }
             s_invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_invokes.Exists(i => ReferenceEquals(i.owner, owner) && i.method == method);
         }
 
         static void RunInvokes()
@@ -503,7 +477,7 @@ namespace UnityEngine
                 s_roots.RemoveAll(r => r.m_destroyed);
                 s_activeScene.isLoaded = false;
             }
-            SceneData scene = new SceneData { name = sceneName, handle = ++s_lastSceneHandle };
+            SceneData scene = new SceneData { name = sceneName };
             if (!additive)
             {
                 s_activeScene = scene;
@@ -590,7 +564,7 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_invokes.Clear();
             s_toDestroy.Clear();
-            s_activeScene = new SceneData { name = "Untitled", handle = ++s_lastSceneHandle };
+            s_activeScene = new SceneData { name = "Untitled" };
         }
     }
 }

@@ -24,27 +24,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_data == null ? null : m_data.name; }
         }
-
-        public int handle
-        {
-            get { return m_data == null ? 0 : m_data.handle; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_data != null && m_data.isLoaded; }
-        }
-
-        public bool IsValid()
-        {
-            return m_data != null;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            SceneData data = m_data;
-            return PlayerLoop.Roots().FindAll(r => r.m_scene == data).ToArray();
-        }
     }
 
     public static class SceneManager
@@ -60,17 +39,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<PendingLoad> s_pending = new List<PendingLoad>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(PlayerLoop.s_activeScene);
-        }
-
-        // 同步加载在下一帧完成
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            Queue(sceneName, mode, 1f);
-        }
 
         // 异步加载：progress 每帧前进 0.1，到 0.9 后的下一帧激活场景
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
