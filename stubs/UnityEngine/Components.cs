@@ -252,18 +252,11 @@ namespace UnityEngine
     public class Renderer : Component
     {
         bool m_Enabled = true;
-        public Material sharedMaterial;
 
         public bool enabled
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public Material material
-        {
-            get { return sharedMaterial; }
-            set { sharedMaterial = value; }
         }
 
         // 网格的包围盒经变换后的世界包围盒
@@ -493,7 +486,6 @@ namespace UnityEngine
         static readonly Stack<Matrix4x4> s_stack = new Stack<Matrix4x4>();
         static Matrix4x4 s_matrix = Matrix4x4.identity;
         internal static readonly List<Vector3> s_vertices = new List<Vector3>();
-        internal static UnityEngine.Color s_color = UnityEngine.Color.white;
 
         public static void PushMatrix()
         {
@@ -520,7 +512,6 @@ namespace UnityEngine
 
         public static void Color(UnityEngine.Color c)
         {
-            s_color = c;
         }
 
         public static void Vertex3(float x, float y, float z)
