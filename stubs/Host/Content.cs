@@ -38,8 +38,8 @@ public static class Content
             ui.mNotBandageBtn = Button("btn_notBandage", p);
         });
         Panel<BandageNextMono>(ResConfig.Panel_BandageNext, (p, ui) => ui.mBandageNextBtn = Button("btn_next", p));
-        Panel<PanelUI_Base>(ResConfig.Panel_WaysToTransmit, null);
-        Panel<PanelUI_Base>(ResConfig.Panel_TransmitType, null);
+        Panel<PanelUI_Base>(ResConfig.Panel_WaysToTransmit, (p, ui) => DelayCall(p, "btn_waysToTransmit", ResConfig.Panel_TransmitType));
+        Panel<PanelUI_Base>(ResConfig.Panel_TransmitType, (p, ui) => DelayCall(p, "btn_transmitType", ResConfig.Panel_CallHospital));
         Panel<CallHospitalMono>(ResConfig.Panel_CallHospital, (p, ui) =>
         {
             ui.mPhoneBtn = Button("btn_phone", p);
@@ -102,6 +102,26 @@ public static class Content
     {
         ui.lb_tipTitle = Label("lb_title", p);
         ui.btn_sure = Button("btn_sure", p);
+    }
+
+    // 运输界面没有脚本：预制体里的按钮点击后由 DelayTimeCallUI 在5秒后打开下一个界面
+    static void DelayCall(GameObject p, string button, string nextPanel)
+    {
+        DelayCallButton wiring = Button(button, p).AddComponent<DelayCallButton>();
+        wiring.delayCall = p.AddComponent<DelayTimeCallUI>();
+        wiring.nextPanel = nextPanel;
+    }
+
+    // 代替预制体按钮的序列化事件连线：字段随副本复制，点击经 UGUIEventTriggerListener 调用
+    class DelayCallButton : MonoBehaviour
+    {
+        public DelayTimeCallUI delayCall;
+        public string nextPanel;
+
+        void Awake()
+        {
+            UGUIEventTriggerListener.Get(gameObject).onClick = go => delayCall.OnCallHospitionEvent(nextPanel);
+        }
     }
 
     // 界面的根节点、3D界面的根节点与事件系统，加上场景脚本

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J1 and J6-J11: from the boot through the training to the transport choice
+// J1 and J6-J11: from the boot through the training and the transport choice to the call
 public class TrainingTests
 {
     [Fact]
@@ -150,11 +150,12 @@ public class TrainingTests
     }
 
     [Fact]
-    public void SplintAnimationMovesTheCameraAndOpensTransportOnceWhenItEnds()
+    public void SplintAnimationOpensTransportOnceThenTheTransportButtonsLeadToTheCallAndTheScore()
     {
         Play.ToProps();
         Play.Click("bengdai");
         Play.Click("duangangjin");
+        Play.Click("bomuban");
         Play.Click("btn_next");
         Transform camera = Camera.main.transform;
         Vector3 point = GameObject.Find("cameraPoint_baozha").transform.position;
@@ -166,6 +167,20 @@ public class TrainingTests
         EngineHost.Run(2.5f);
         Assert.True(Play.Shown("WaysToTransmitPanel"));
         Assert.False(UGUIPanelUIManager.instance.dic_activityPanelUI.ContainsKey("WaysToTransmitPanel_1"));
-        Assert.Equal(100, Play.Score);
+
+        Assert.True(Play.Click("btn_waysToTransmit"));
+        EngineHost.Run(4.9f);
+        Assert.False(Play.Shown("TransmitTypePanel"));
+        EngineHost.Run(0.2f);
+        Assert.True(Play.Click("btn_transmitType"));
+        EngineHost.Run(5.1f);
+        Play.Click("btn_phone");
+        foreach (string key in new[] { "btn_1", "btn_2", "btn_0", "btn_call" })
+        {
+            Play.Click(key);
+        }
+        EngineHost.Step();
+        Assert.Equal("83", Play.Text("lb_score"));
+        Assert.NotNull(GameObject.Find("img_fail"));
     }
 }
