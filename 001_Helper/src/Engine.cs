@@ -93,11 +93,7 @@ public class Engine : LogicBaseEngine
         ModuleManager.instance.GotoModule(typeof(InitializeModule), firstModule.ToString());
     }
 
-    /// <summary>
-    /// Unity only calls a method spelled OnDestroy, so these listeners are not removed by this
-    /// method as named.
-    /// </summary>
-    private void OnDestory()
+    private void OnDestroy()
     {
         EventManager.instance.RemoveEventListener(EventManager.instance, "socket_onConnect", _OnSocketReConnectSuc);
         EventManager.instance.RemoveEventListener(EventManager.instance, "socket_abnormalCrash", _OnSocketAbnormal);

@@ -312,6 +312,7 @@ public class GridLayoutManager
     /// </summary>
     private void RefreshItemList()
     {
+        m_showItemList.Clear();
         //所有item数据，要么显示要么设置为不可见
         //设置新显示一个obj的时候 复制一个model
         for (int i = 0; i < m_AllItemInfoList.Count; i++)
@@ -381,7 +382,7 @@ public class GridLayoutManager
 
             m_AllItemInfoList[i].localpostion = new Vector2(positionRow, positionCol);
 
-            m_space_row = itemPosOffsizeValue.x - m_ItemBase_Clone.GetComponent<RectTransform>().sizeDelta.x;
+            m_space_row = itemPosOffsizeValue.y - m_ItemBase_Clone.GetComponent<RectTransform>().sizeDelta.y;
             m_space_col = itemPosOffsizeValue.y - m_ItemBase_Clone.GetComponent<RectTransform>().sizeDelta.y;
             if (i == m_AllItemInfoList.Count - 1)
             {

@@ -121,9 +121,7 @@ public class TimeGlobalUtil
     public static string subString(string RawString, int Length, string defaultTailEnd = "")
     {
 
-        // This compares character count, while the loop below compares UTF-8 byte count against
-        // the same Length.
-        if (RawString.Length <= Length)
+        if (Encoding.UTF8.GetByteCount(RawString) <= Length)
         { return RawString; }
 
         // Finds the longest prefix whose UTF-8 size fits in Length bytes; a CJK character counts

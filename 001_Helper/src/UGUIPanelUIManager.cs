@@ -174,11 +174,9 @@ public class UGUIPanelUIManager
         
         foreach(string iv in dic_activityPanelUI.Keys)
         {
-            // The dictionary is indexed with the given name itself, so a name with no exact key
-            // throws KeyNotFoundException once any key contains it.
-            if(iv.Contains(sv) && dic_activityPanelUI[sv] != null)
+            if(iv.Contains(sv) && dic_activityPanelUI[iv] != null)
             {
-                result = dic_activityPanelUI[sv];
+                result = dic_activityPanelUI[iv];
                 
                 if(result != null)
                 {

@@ -81,7 +81,7 @@ namespace LogicEngine.Log
         {
             get
             {
-                return DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             }
         }
 

@@ -422,7 +422,7 @@ namespace UnityEngine
                     Send(b, "OnDisable");
                 }
                 c.m_destroyed = true;
-                if (b != null && b.m_awoken)
+                if (!ReferenceEquals(b, null) && b.m_awoken)
                 {
                     Send(b, "OnDestroy");
                 }
@@ -443,7 +443,7 @@ namespace UnityEngine
             {
                 c.m_destroyed = true;
                 Behaviour b = c as Behaviour;
-                if (b != null && b.m_awoken)
+                if (!ReferenceEquals(b, null) && b.m_awoken)
                 {
                     Send(b, "OnDestroy");
                 }

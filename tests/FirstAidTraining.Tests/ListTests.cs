@@ -75,6 +75,8 @@ public class ListTests
         grid.AddItemData(more);
         EngineHost.Drag(m_view, new Vector2(0, 250));
         Assert.NotNull(GameObject.Find("rowItem_51"));
+        EngineHost.Step();
+        Assert.Equal(Shown("rowItem_"), shown.Count);
 
         bool emptied = false;
         grid.DecreaseAndResetPhalanxPanelByIndexList(new List<int> { 0 }, () => emptied = true);
@@ -87,6 +89,10 @@ public class ListTests
         EngineHost.Step();
         Assert.Equal(0, Shown("rowItem_"));
         Assert.Equal(400f, m_scroll.content.sizeDelta.y);
+
+        // 行距 10：50 行的高度 = 50 * 100 + 49 * 10 + 2 * 10
+        new GridLayoutManager(m_view, item, new Vector2(300, 110)).Init(1, data, null);
+        Assert.Equal(5510f, m_scroll.content.sizeDelta.y);
     }
 
     [Fact]

@@ -145,7 +145,7 @@ public class LoaderTests : System.IDisposable
         XMLTool.Instance.CreateXmlFile_assetBundleVerify(one, b);
         Assert.Equal("hb", XMLTool.Instance.GetAssetBundleVersionVOByXmlFile(one).str_hash128);
 
-        string address = File("address.xml", System.Text.Encoding.UTF8.GetBytes("<Address><登入地址>old</登入地址><端口>9000</端口></Address>"));
+        string address = File("address.xml", System.Text.Encoding.UTF8.GetBytes("<Address><!-- 服务器 --><登入地址>old</登入地址><端口>9000</端口></Address>"));
         Assert.Equal("old", XMLTool.Instance.GetIPFromByXmlFile(address));
         XMLTool.Instance.SetIPWriteToXmlFile(address, "127.0.0.1");
         Assert.Equal("127.0.0.1", XMLTool.Instance.GetIPFromByXmlFile(address));

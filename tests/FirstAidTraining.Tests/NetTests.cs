@@ -206,7 +206,7 @@ public class NetTests : IDisposable
     }
 
     [Fact]
-    public void ComingBackFromTheBackgroundIsDispatchedOnce()
+    public void ComingBackFromTheBackgroundIsDispatchedOnceAndADestroyedEngineStopsListening()
     {
         Play.ToMain();
         int resumed = 0;
@@ -217,6 +217,11 @@ public class NetTests : IDisposable
         EngineHost.Pause(false);
         Assert.Equal(1, resumed);
         Assert.True(ProjectConfig.Instance.everEnterBackMode);
+
+        UnityEngine.Object.Destroy(GameObject.Find("Engine"));
+        EngineHost.Step();
+        EventManager.instance.DispatchEvent(EventManager.instance, "socket_abnormalCrash");
+        Assert.False(Play.Shown("PopPanel_SureTip"));
     }
 
     [Fact]

@@ -155,6 +155,13 @@ public class PanelTests
         Assert.True(second == null);
         Assert.Equal("PopPanel_SureTip_1", panels.ShowUIPanel(ResConfig.PopPanel_SureTip).name);
 
+        panels.CloseUIPanel(first);
+        EngineHost.Step();
+        panels.FreezeHideUIPanel("PopPanel_SureTip_2");
+        Assert.True(panels.IsPanelShow("PopPanel_SureTip", true));
+        Assert.Same(third, panels.UnfreezeUIPanel("PopPanel_SureTip"));
+        Assert.True(third.activeSelf);
+
         Assert.False(panels.ExsistAnySystemToQuitPanel());
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();

@@ -20,6 +20,7 @@ public class UtilityTests
         Assert.Equal("05", TimeGlobalUtil.FillFoTwo("5"));
         Assert.Equal("abc..", TimeGlobalUtil.subString("abcdef", 3, ".."));
         Assert.Equal("..", TimeGlobalUtil.subString("中文字", 2, ".."));
+        Assert.Equal("急救训...", TimeGlobalUtil.subString("急救训练测试一二三四", 10, "..."));
         Assert.Equal("<b>", TimeGlobalUtil.DecodeHtml("&lt;b&gt;"));
         Assert.Equal(0, TimeGlobalUtil.GetTimeSeconds("not a date"));
         Assert.Equal(1000000000, TimeGlobalUtil.ConvertDateTimeInt(TimeGlobalUtil.GetTime("1000000000")));
@@ -91,6 +92,21 @@ public class UtilityTests
         Assert.Contains("System.Collections.Generic.List`1", logs[1]);
         Assert.Equal("Foo", LogicEngineLogger.getClassScriptName("Assets\\Scripts\\Foo.cs"));
         Assert.Equal("a/b", LogicEngineLogger.getClassScriptName("a/b"));
+
+        // 时间是24小时制：把本地时区设在此刻为下午两点左右的地方
+        string zone = System.Environment.GetEnvironmentVariable("TZ");
+        int shift = 14 - System.DateTime.UtcNow.Hour;
+        System.Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (shift > 0 ? "-" : "+") + System.Math.Abs(shift));
+        System.TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Assert.Matches(" 1[45]:", LogicEngineLogger.getCurDateTime);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("TZ", zone);
+            System.TimeZoneInfo.ClearCachedData();
+        }
     }
 
     [Fact]

@@ -254,17 +254,18 @@ namespace LogicEngine.Managers.Helper
             // Clearing the resolver stops Load from fetching external DTDs or entities referenced
             // by the file.
             xmlDoc.XmlResolver = null;
-            // These settings are never passed to Load, so comments in the file are kept and
-            // written back on save.
+            // Comments are skipped on load, so they are not written back on save.
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true; //忽略文档里面的注释
-            xmlDoc.Load(_savePath);
+            XmlReader reader = XmlReader.Create(_savePath, settings);
+            xmlDoc.Load(reader);
+            reader.Close();
             XmlElement rootElement = xmlDoc.DocumentElement;
             XmlNodeList IPNodeList = xmlDoc.SelectSingleNode("Address").ChildNodes;
             foreach (XmlNode item in IPNodeList)
             {
-                // The cast throws if Address has a comment or text child directly under it, since
-                // Load here keeps comments.
+                // The cast throws if Address has a text child directly under it; comments are
+                // skipped by the reader settings above.
                 XmlElement itemElement = (XmlElement)item;
                 // Every element named 登入地址 is overwritten, not only the first; if none exists, the
                 // file is saved unchanged.
