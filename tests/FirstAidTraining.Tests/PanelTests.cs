@@ -11,14 +11,6 @@ public class PanelTests
         Play.ToMain();
     }
 
-    static void Press(params string[] keys)
-    {
-        foreach (string key in keys)
-        {
-            Play.Click(key);
-        }
-    }
-
     [Fact]
     public void DialPadBuildsTheNumberAndOnly120OpensTheScore()
     {
@@ -26,12 +18,12 @@ public class PanelTests
         Assert.Equal("EmergencyCall", Play.Prompt);
         Assert.False(Play.Click("btn_1"));
         Play.Click("btn_phone");
-        Press("btn_1", "btn_1", "btn_0", "btn_call");
+        Play.Press("btn_1", "btn_1", "btn_0", "btn_call");
         Assert.Equal("匪警电话", Play.Text("lb_tips"));
         Play.Click("btn_delete");
         Assert.Equal("", Play.Text("lb_number"));
         Assert.Null(GameObject.Find("btn_delete"));
-        Press("btn_1", "btn_2", "btn_0", "btn_call");
+        Play.Press("btn_1", "btn_2", "btn_0", "btn_call");
         EngineHost.Step();
         Assert.True(Play.Shown("FinishTaskScorePanel"));
         Assert.False(Play.Shown("CallHospitalPanel"));

@@ -42,6 +42,14 @@ static class Play
         return EngineHost.Click(GameObject.Find(name));
     }
 
+    public static void Press(params string[] keys)
+    {
+        foreach (string key in keys)
+        {
+            Click(key);
+        }
+    }
+
     public static bool Shown(string panel)
     {
         return UGUIPanelUIManager.instance.IsPanelShow(panel);

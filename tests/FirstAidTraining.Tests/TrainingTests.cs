@@ -175,10 +175,7 @@ public class TrainingTests
         Assert.True(Play.Click("btn_transmitType"));
         EngineHost.Run(5.1f);
         Play.Click("btn_phone");
-        foreach (string key in new[] { "btn_1", "btn_2", "btn_0", "btn_call" })
-        {
-            Play.Click(key);
-        }
+        Play.Press("btn_1", "btn_2", "btn_0", "btn_call");
         EngineHost.Step();
         Assert.Equal("83", Play.Text("lb_score"));
         Assert.NotNull(GameObject.Find("img_fail"));
