@@ -192,7 +192,7 @@ public class GridLayoutManager
         {
             ItemInfo _tempInfo = new ItemInfo();
             _tempInfo.data = newDataList[j];
-            _tempInfo.index = j + oldCount;
+            _tempInfo.index = j;
             _tempInfo.gameObj = null;
             m_AllItemInfoList.Add(_tempInfo);
 

@@ -77,6 +77,7 @@ public class ListTests
         Assert.NotNull(GameObject.Find("rowItem_51"));
         EngineHost.Step();
         Assert.Equal(Shown("rowItem_"), shown.Count);
+        Assert.Equal(51, shown[shown.Count - 1].index);
 
         bool emptied = false;
         grid.DecreaseAndResetPhalanxPanelByIndexList(new List<int> { 0 }, () => emptied = true);
