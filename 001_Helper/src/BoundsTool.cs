@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 /// <summary>
 /// !!!!!------注意：模型Mesh的 vertices数量有限制，也就是夸张了的顶点 是不能用mesh的--------!!!!!!!!!!!
-/// 包围盒的 中线点有问题。
 /// </summary>
 public class BoundsTool
 {
@@ -32,10 +31,9 @@ public class BoundsTool
     public Bounds GetModelExBounds_origin_mesh(Mesh _mesh,float _exPand)
     {
         Bounds _bounds = _mesh.bounds;
-        // Scaling min and max multiplies their coordinates from the origin, so the box also moves
-        // unless it is centred on the origin.
-        Vector3 _exMin = _bounds.min * _exPand;
-        Vector3 _exMax = _bounds.max * _exPand;
+        // The box is scaled about its own centre, so it grows or shrinks in place.
+        Vector3 _exMin = _bounds.center - _bounds.extents * _exPand;
+        Vector3 _exMax = _bounds.center + _bounds.extents * _exPand;
         _bounds.SetMinMax(_exMin,_exMax);
         return _bounds;
     }
@@ -52,11 +50,12 @@ public class BoundsTool
             // A clone is made so localScale can be reset without changing the scene object; each
             // clone is destroyed afterwards.
             Transform _transform = MonoBehaviour.Instantiate(item.transform);
-            _transform.gameObject.SetActive(false);
             _transform.localScale = Vector3.one;
             // Uses the clone's renderer centre with the unscaled mesh size, so the object's own
-            // scale is left out of the size.
-            Bounds _bounds = new Bounds(_transform.GetComponent<Renderer>().bounds.center,item.mesh.bounds.size);
+            // scale is left out of the size. It is read before the clone is hidden, since an
+            // inactive renderer reports empty bounds.
+            Bounds _bounds = new Bounds(_transform.GetComponent<Renderer>().bounds.center,item.sharedMesh.bounds.size);
+            _transform.gameObject.SetActive(false);
 
             li_range.Add(_bounds.min);
             li_range.Add(_bounds.max);
@@ -64,10 +63,10 @@ public class BoundsTool
             MonoBehaviour.Destroy(_transform.gameObject);
         }
         
-        // All corner points are merged into one box, then both corners are scaled by _exPand.
+        // All corner points are merged into one box, then it is scaled by _exPand about its centre.
         Bounds _allBounds = _BoundsExtensions.GetBounds(li_range);
-        Vector3 _exMin = _allBounds.min * _exPand;
-        Vector3 _exMax = _allBounds.max * _exPand;
+        Vector3 _exMin = _allBounds.center - _allBounds.extents * _exPand;
+        Vector3 _exMax = _allBounds.center + _allBounds.extents * _exPand;
         
         _allBounds.SetMinMax(_exMin, _exMax);
         return _allBounds;
@@ -84,18 +83,20 @@ public class BoundsTool
         // Rotation is reset on the clone so the merged renderer box is measured in unrotated
         // orientation.
         _transform.eulerAngles = Vector3.zero;
-        _transform.gameObject.SetActive(false);
-        Renderer[] _renderers = _transform.GetComponentsInChildren<Renderer>(true);
+        Renderer[] _renderers = _transform.GetComponentsInChildren<Renderer>();
 
         foreach (Renderer item in _renderers)
         {
             li_range.Add(item.bounds.min);
             li_range.Add(item.bounds.max);
         }
+        // Hidden only after its renderers are read, since an inactive renderer reports empty
+        // bounds.
+        _transform.gameObject.SetActive(false);
 
         Bounds _allBounds = _BoundsExtensions.GetBounds(li_range);
-        Vector3 _exMin = _allBounds.min * _exPand;
-        Vector3 _exMax = _allBounds.max * _exPand;
+        Vector3 _exMin = _allBounds.center - _allBounds.extents * _exPand;
+        Vector3 _exMax = _allBounds.center + _allBounds.extents * _exPand;
         _allBounds.SetMinMax(_exMin, _exMax);
 
         // Destroy is deferred to the end of the frame, so the clone exists briefly but is
@@ -110,10 +111,9 @@ public class BoundsTool
     public Bounds GetModelExBounds_world_render(Renderer _renderer, float _exPand)
     {
         Bounds _bounds = _renderer.bounds;
-        // Scaling is about the world origin, so a box far from the origin is shifted as well as
-        // resized.
-        Vector3 _exMin = _bounds.min * _exPand;
-        Vector3 _exMax = _bounds.max * _exPand;
+        // Scaling is about the box's centre, so a box far from the origin stays where it is.
+        Vector3 _exMin = _bounds.center - _bounds.extents * _exPand;
+        Vector3 _exMax = _bounds.center + _bounds.extents * _exPand;
         _bounds.SetMinMax(_exMin, _exMax);
         return _bounds;
     }
@@ -132,8 +132,8 @@ public class BoundsTool
 
         // An empty renderer array gives an empty point list to GetBounds.
         Bounds _border = _BoundsExtensions.GetBounds(li_vec);
-        Vector3 _exMin = _border.min * _exPand;
-        Vector3 _exMax = _border.max * _exPand;
+        Vector3 _exMin = _border.center - _border.extents * _exPand;
+        Vector3 _exMax = _border.center + _border.extents * _exPand;
         _border.SetMinMax(_exMin, _exMax);
         return _border;
     }

@@ -66,11 +66,11 @@ public class CapTips : PanelUI_Base
             this.rect.anchoredPosition3D = temp;
         }, new Vector3(rect.anchoredPosition3D.x, rect.anchoredPosition3D.y + 80, rect.anchoredPosition3D.z), 0.3f).SetEase(Ease.Linear).OnComplete(() =>
         {
-            OnDestroy();
+            OnDestroySelf();
         });
     }
 
-    private void OnDestroy()
+    private void OnDestroySelf()
     {
         // Only this component is destroyed; the panel object is then closed through the UI
         // manager.

@@ -15,8 +15,9 @@ public class DelayTimeCallUI : MonoBehaviour {
     public void OnCallHospitionEvent(string name)
     {
         mPanelName = name;
-        // The panel opens 5 seconds later; a second call within that window schedules another
-        // open, and the last name given is used for both.
+        // The panel opens 5 seconds later; a second call within that window starts the wait
+        // again, and only the last name given is opened.
+        CancelInvoke("DelayCallEvent");
         Invoke("DelayCallEvent", 5f);
     }
 

@@ -155,7 +155,7 @@ public class Engine : LogicBaseEngine
     {
         if (_isFocus)
         {
-            if (!isFocused)
+            if (!isFocused && isPaused)
             {
                 ResumeGame();
                 isPaused = false;
@@ -225,19 +225,18 @@ public class Engine : LogicBaseEngine
     /// </summary>
     private void HeartCheckProcess()
     {
-        // The received count is reset at each check, so any reply within a 20-second window keeps
-        // the miss counter where it is.
+        // The received count is reset at each check, so any reply within a 20-second window starts
+        // the miss count again.
         if (LoginProxy.beganHeartBeat)//只有当true的时候，才进行net交互的监听，并且只有该标识为true的时候，交互线程才会执行
         {
             //heart beat反馈没有消失--->heart beat反馈continue
             if (LoginProxy.recivedHeartInfoNum > 0)
             {
                 LoginProxy.recivedHeartInfoNum = 0;
+                notRecived_heartTimes = 0;
             }
             else
             {
-                // The miss counter is not reset when replies resume; it only drops back to zero
-                // when the timeout fires.
                 if (notRecived_heartTimes < heartDeadNum)
                 {
                     notRecived_heartTimes++;

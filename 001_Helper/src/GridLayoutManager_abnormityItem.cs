@@ -212,13 +212,14 @@ public class GridLayoutManager_abnormityItem
     void OnEndScrollView()
     {
 		// Only a content position outside the panel's half-height band and a move of more than 1
-		// unit triggers a rebuild, so small drags are ignored.
+		// unit triggers a rebuild, so small drags are ignored; so are drags while the initial
+		// layout is still building items in order.
 		float pDiffY = Mathf.Abs(m_UIScrollView.content.transform.localPosition.y - m_BeginScrollPos.y);
         float topY = scrollPanel.transform.localPosition.y + scrollPanel.GetComponent<RectTransform>().sizeDelta.y / 2;
         float lowY = scrollPanel.transform.localPosition.y - scrollPanel.GetComponent<RectTransform>().sizeDelta.y / 2;
         if (m_UIScrollView.content.transform.localPosition.y > topY || m_UIScrollView.content.transform.localPosition.y < lowY)
         {
-            if (pDiffY > 1)
+            if (pDiffY > 1 && InitLayoutLoadingEnded())
             {
                 RefreshItemList();
             }
@@ -273,7 +274,8 @@ public class GridLayoutManager_abnormityItem
             }
         }
 
-        //清空原先数据
+        //清空原先数据，及其还在排队的图片加载
+        SerialedLoadImageHelp.Instance.ResetData ();
         for (int i = 0; i < m_AllItemInfoList.Count; i++)
         {
             if (m_AllItemInfoList[i].gameObj != null)
@@ -629,6 +631,7 @@ public class GridLayoutManager_abnormityItem
     /// </summary>
     public void ClearData()
     {
+        SerialedLoadImageHelp.Instance.ResetData ();
         for (int i = 0; i < m_AllItemInfoList.Count; i++)
         {
             if (m_AllItemInfoList[i].gameObj != null)

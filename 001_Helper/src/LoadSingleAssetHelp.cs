@@ -42,8 +42,7 @@ public class LoadSingleAssetHelp
                     //获取   在  下端异步加载 返回 
                     if (args_AssetsLoader != null)
                     {
-                        // A null first entry means no result, and loadComplete is not called at
-                        // all in that case.
+                        // A null first entry means no result, and loadComplete gets a null loader.
                         if (args_AssetsLoader[0] != null)
                         {
                             _param_downloadAssetBundle.loadComplete(new object[] { _param_downloadAssetBundle.needConsign_argsObj, args_AssetsLoader[0] as AssetsLoader });
@@ -52,6 +51,10 @@ public class LoadSingleAssetHelp
                                 // This unloads the loader only after the callback has used it.
                                 AssetsLoader.UnloadSingleAsset(this.assetVersionVO.primary_key, false);
                             }
+                        }
+                        else
+                        {
+                            _param_downloadAssetBundle.loadComplete(new object[] { _param_downloadAssetBundle.needConsign_argsObj, null });
                         }
                     }
                     else

@@ -59,7 +59,11 @@ public class LoginProxy : Proxy
         TestSendToServer_helloFromU3D();
         // Enables Engine's heartbeat check; it stays true after this and is never cleared here.
         beganHeartBeat = true;
-        // Each connect starts a new heartbeat chain; the old one is not stopped here.
+        // Each connect starts a new heartbeat chain in place of the old one.
+        if (tc_heartCheck != null)
+        {
+            tc_heartCheck.Stop();
+        }
         tc_heartCheck = new Task_coroutine(Cortine_TestSendToServer_heartCheck());
     }
 
@@ -130,9 +134,12 @@ public class LoginProxy : Proxy
     /// <param name="args"></param>
     private void GetHeartBeatResp(params object[] args)
     {
-        // Any reply increments the count read and reset by Engine every 20 seconds.
-        HeartBeatResp resp = args[1] as HeartBeatResp;
-        Debug.Log("revice heart-------------------->" + resp.timestamp);
-        recivedHeartInfoNum++;
+        // Each successful reply increments the count read and reset by Engine every 20 seconds.
+        if ((int)args[0] == 0)
+        {
+            HeartBeatResp resp = args[1] as HeartBeatResp;
+            Debug.Log("revice heart-------------------->" + resp.timestamp);
+            recivedHeartInfoNum++;
+        }
     }
 }

@@ -260,8 +260,8 @@ public class UGUIPanelUIManager
         {
             if(_trashList[i] != null)
             {
-                // Every non-null panel must carry PanelUI_Base here, otherwise this line throws.
-                if(_trashList[i].GetComponent<PanelUI_Base>().isSystemQuit)
+                // A panel without PanelUI_Base is not a system quit panel.
+                if(_trashList[i].GetComponent<PanelUI_Base>() != null && _trashList[i].GetComponent<PanelUI_Base>().isSystemQuit)
                 {
                     result = true;
                 }
@@ -321,6 +321,11 @@ public class UGUIPanelUIManager
             {
                 obj.transform.localPosition = localPos;
             }
+        }
+        else if(dic_activityPanelUI.ContainsKey(newName))
+        {
+            // A copy of a panel without PanelUI_Base gets the same number suffix.
+            newName = newName + "_" + GetOrderNum(newName);
         }
         // The object is renamed to its key so a later copy from the pool can be told apart by
         // name.

@@ -259,11 +259,15 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        // 网格的包围盒经变换后的世界包围盒
+        // 网格的包围盒经变换后的世界包围盒；对象未激活时如 Unity 一样是空盒
         public Bounds bounds
         {
             get
             {
+                if (!gameObject.activeInHierarchy)
+                {
+                    return new Bounds(Vector3.zero, Vector3.zero);
+                }
                 MeshFilter filter = GetComponent<MeshFilter>();
                 if (filter == null || filter.sharedMesh == null)
                 {

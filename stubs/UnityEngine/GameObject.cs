@@ -349,6 +349,11 @@ namespace UnityEngine
         {
             PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            PlayerLoop.CancelInvoke(this, methodName);
+        }
     }
 
     public class Transform : Component, IEnumerable

@@ -272,13 +272,13 @@ public class CameraTests
     }
 
     [Fact]
-    public void BoundsToolScalesMinAndMaxAboutTheOrigin()
+    public void BoundsToolExpandsEachBoxAboutItsCentre()
     {
         BoundsTool tool = BoundsTool.Instance;
         Mesh mesh = new Mesh { vertices = new[] { V(1, -1, -1), V(3, 1, 1) } };
-        Assert.Equal(new Bounds(V(4, 0), Vector3.one * 4f), tool.GetModelExBounds_origin_mesh(mesh, 2f));
+        Assert.Equal(new Bounds(V(2, 0), Vector3.one * 4f), tool.GetModelExBounds_origin_mesh(mesh, 2f));
         Renderer r = Box(V(2, 0), 2f).GetComponent<Renderer>();
-        Bounds expected = new Bounds(V(3, 0), Vector3.one * 3f);
+        Bounds expected = new Bounds(V(2, 0), Vector3.one * 3f);
         Assert.Equal(expected, tool.GetModelExBounds_world_render(r, 1.5f));
         Assert.Equal(expected, tool.GetModelExBounds_world_renders(new[] { r }, 1.5f));
         Assert.Equal(expected, tool.GetModelExBounds_regular_actual(r.transform, 1.5f));

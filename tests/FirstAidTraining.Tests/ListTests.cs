@@ -116,10 +116,13 @@ public class ListTests
             new GridLayoutManager_abnormityItem.LayoutUIElem { content = "three" },
         };
         List<GridLayoutManager_abnormityItem.ItemInfo> shown = null;
+        list.Init(data, null);
+        // 前一次的图片还在排队时再次 Init，排布未完时拖动
         list.Init(data, items => shown = items);
-        Assert.Equal(1, Shown("labelItem_"));
+        EngineHost.Drag(m_view, new Vector2(0, 250));
         Assert.Equal(0, Shown("pictureItem_"));
         Assert.True(Play.Live(() => shown != null));
+        Assert.Equal(1, Shown("pictureItem_"));
 
         Assert.Equal(3, shown.Count);
         Assert.Equal(28f, shown[0].gameObj.GetComponent<RectTransform>().sizeDelta.y);
@@ -127,6 +130,11 @@ public class ListTests
         Assert.Equal(-1f - 28f - 1f, shown[1].localpostion.y);
         Assert.Equal(-1f - 28f - 1f - 75f - 1f, shown[2].localpostion.y);
         Assert.Equal(28f + 75f + 14f + 2f + 12f, m_scroll.content.sizeDelta.y);
+
+        list.Init(data, null);
+        list.ClearData();
+        Play.Live(() => false, 0.3f);
+        Assert.Equal(0, Shown("pictureItem_") + Shown("labelItem_"));
         Directory.Delete(dir, true);
     }
 }

@@ -114,14 +114,18 @@ public class LoaderTests : System.IDisposable
     public void QueuedBundlesLoadInOrderAndXorTwiceGivesTheBytesBack()
     {
         List<string> order = new List<string>();
-        foreach (string name in new[] { "p", "q" })
+        // r 没有文件：加载失败也回调，队列接着走
+        foreach (string name in new[] { "p", "r", "q" })
         {
-            File(name + ".bundle", new byte[] { 5 });
+            if (name != "r")
+            {
+                File(name + ".bundle", new byte[] { 5 });
+            }
             AssetVersionVO vo = new AssetVersionVO { primary_key = name, url_relative = name + ".bundle" };
             SerialedLoadAssetHelp.Instance.EnqueueEventLoadAsset(new LoadSingleAssetHelp.param_loadAssetBundle { _HostURL = "file://" + m_dir + "/", _assetVersionVO = vo, loadComplete = args => order.Add(name) });
         }
-        Assert.True(Play.Live(() => order.Count == 2));
-        Assert.Equal(new[] { "p", "q" }, order);
+        Assert.True(Play.Live(() => order.Count == 3));
+        Assert.Equal(new[] { "p", "r", "q" }, order);
 
         byte[] bytes = { 0, 1, 250, 255 };
         byte[] once = AssetDecryptTool.packXor_partByte(bytes, "key");

@@ -123,12 +123,14 @@ public class NetTests : IDisposable
     }
 
     [Fact]
-    public void FourSilentHeartbeatChecksOpenTheSureTip()
+    public void FourSilentHeartbeatChecksInARowOpenTheSureTip()
     {
         Play.ToMain();
         LoginProxy.beganHeartBeat = true;
-        for (int i = 0; i < 3; i++)
+        // 两次没有回复之后来了一次回复：再要连续四次没有回复
+        for (int i = 0; i < 6; i++)
         {
+            LoginProxy.recivedHeartInfoNum = i == 2 ? 1 : 0;
             EngineHost.Step(20f);
         }
         Assert.False(Play.Shown("PopPanel_SureTip"));

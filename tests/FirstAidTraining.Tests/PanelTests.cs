@@ -154,6 +154,10 @@ public class PanelTests
         Assert.Same(third, panels.UnfreezeUIPanel("PopPanel_SureTip"));
         Assert.True(third.activeSelf);
 
+        // 没有 PanelUI_Base 的面板：第二个也编号，且不算退出面板
+        EngineHost.AddAsset("Bare", () => new GameObject("Bare"));
+        panels.ShowUIPanel("Bare");
+        Assert.Equal("Bare_1", panels.ShowUIPanel("Bare").name);
         Assert.False(panels.ExsistAnySystemToQuitPanel());
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();
