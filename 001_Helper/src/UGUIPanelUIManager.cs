@@ -104,12 +104,12 @@ public class UGUIPanelUIManager
         string name = namePath.Substring(namePath.LastIndexOf('/') + 1);
         
         List<string> lk = new List<string>(dic_activityPanelUI.Keys);
-        // Matching uses Contains, so numbered copies such as "Bag_1" also count for "Bag".
+        // Numbered copies such as "Bag_1" also count for "Bag", but "BagShop" does not.
         foreach(string iv in dic_activityPanelUI.Keys)
         {
             if(includeHide)
             {
-                if(iv.Contains(name) && dic_activityPanelUI[iv] != null)
+                if(IsPanelKey(iv, name) && dic_activityPanelUI[iv] != null)
                 {
                     return true;
                 }
@@ -118,7 +118,7 @@ public class UGUIPanelUIManager
             {
                 // A panel that is frozen by FreezeHideUIPanel is inactive, so it only counts when
                 // includeHide is true.
-                if(iv.Contains(name) && dic_activityPanelUI[iv] != null && dic_activityPanelUI[iv].activeSelf)
+                if(IsPanelKey(iv, name) && dic_activityPanelUI[iv] != null && dic_activityPanelUI[iv].activeSelf)
                 {
                     return true;
                 }
@@ -174,7 +174,7 @@ public class UGUIPanelUIManager
         
         foreach(string iv in dic_activityPanelUI.Keys)
         {
-            if(iv.Contains(sv) && dic_activityPanelUI[iv] != null)
+            if(IsPanelKey(iv, sv) && dic_activityPanelUI[iv] != null)
             {
                 result = dic_activityPanelUI[iv];
                 
@@ -380,6 +380,15 @@ public class UGUIPanelUIManager
         // collection each time.
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
+    }
+    
+    /// <summary>
+    /// 键是该窗口本身或它的编号副本(name_1, name_2...)
+    /// </summary>
+    private bool IsPanelKey(string key, string name)
+    {
+        int num;
+        return key == name || (key.StartsWith(name + "_") && int.TryParse(key.Substring(name.Length + 1), out num));
     }
     
     /// <summary>

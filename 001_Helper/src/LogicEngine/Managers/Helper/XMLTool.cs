@@ -125,8 +125,10 @@ namespace LogicEngine.Managers.Helper
             XmlDocument xmlDoc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true; //忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(_xmlPath, settings);
-            xmlDoc.Load(reader);
+            using (XmlReader reader = XmlReader.Create(_xmlPath, settings))
+            {
+                xmlDoc.Load(reader);
+            }
             // Fields from every child element are written into the same vo, so with several
             // entries the last value seen for each field wins.
             XmlNodeList root_NodeList = xmlDoc.SelectSingleNode("AssetVerify").ChildNodes;
@@ -154,7 +156,6 @@ namespace LogicEngine.Managers.Helper
                     }
                 }
             }
-            reader.Close();
             return vo;
         }
 
@@ -168,8 +169,10 @@ namespace LogicEngine.Managers.Helper
             XmlDocument xmlDoc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true; //忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(_xmlPath, settings);
-            xmlDoc.Load(reader);
+            using (XmlReader reader = XmlReader.Create(_xmlPath, settings))
+            {
+                xmlDoc.Load(reader);
+            }
             // The root element must be named AssetVerify; otherwise SelectSingleNode returns null
             // and reading ChildNodes throws.
             XmlNodeList root_NodeList = xmlDoc.SelectSingleNode("AssetVerify").ChildNodes;
@@ -195,7 +198,6 @@ namespace LogicEngine.Managers.Helper
                 // throws, and two children with the same primary_key also make Add throw.
                 dic.Add(vo.primary_key, vo);
             }
-            reader.Close();
             return dic;
         }
 
@@ -209,8 +211,10 @@ namespace LogicEngine.Managers.Helper
             XmlDocument xmlDoc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true; //忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(_xmlPath, settings);
-            xmlDoc.Load(reader);
+            using (XmlReader reader = XmlReader.Create(_xmlPath, settings))
+            {
+                xmlDoc.Load(reader);
+            }
             XmlNode IPNode = xmlDoc.SelectSingleNode("Address");
             foreach (XmlNode item in IPNode.ChildNodes)
             {
@@ -219,7 +223,6 @@ namespace LogicEngine.Managers.Helper
                     dic.Add(item.Name.Trim(), item.InnerText.Trim());
                 }
             }
-            reader.Close();
             return dic;
         }
 
@@ -229,9 +232,11 @@ namespace LogicEngine.Managers.Helper
         public string GetIPFromByXmlFile(string _xmlPath)
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            XmlReader reader = XmlReader.Create(_xmlPath);
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.Load(reader);
+            using (XmlReader reader = XmlReader.Create(_xmlPath))
+            {
+                xmlDoc.Load(reader);
+            }
             XmlNode IPNode = xmlDoc.SelectSingleNode("Address");
             foreach (XmlNode item in IPNode.ChildNodes)
             {
@@ -240,7 +245,6 @@ namespace LogicEngine.Managers.Helper
                     dic.Add(item.Name.Trim(), item.InnerText.Trim());
                 }
             }
-            reader.Close();
             // Throws KeyNotFoundException when no 登入地址 element exists under Address.
             return dic["登入地址"];
         }
@@ -257,9 +261,10 @@ namespace LogicEngine.Managers.Helper
             // Comments are skipped on load, so they are not written back on save.
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true; //忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(_savePath, settings);
-            xmlDoc.Load(reader);
-            reader.Close();
+            using (XmlReader reader = XmlReader.Create(_savePath, settings))
+            {
+                xmlDoc.Load(reader);
+            }
             XmlElement rootElement = xmlDoc.DocumentElement;
             XmlNodeList IPNodeList = xmlDoc.SelectSingleNode("Address").ChildNodes;
             foreach (XmlNode item in IPNodeList)
