@@ -261,7 +261,8 @@ public class UGUIPanelUIManager
             if(_trashList[i] != null)
             {
                 // A panel without PanelUI_Base is not a system quit panel.
-                if(_trashList[i].GetComponent<PanelUI_Base>() != null && _trashList[i].GetComponent<PanelUI_Base>().isSystemQuit)
+                scri_PanelUI_Base = _trashList[i].GetComponent<PanelUI_Base>();
+                if(scri_PanelUI_Base != null && scri_PanelUI_Base.isSystemQuit)
                 {
                     result = true;
                 }
