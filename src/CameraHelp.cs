@@ -22,12 +22,10 @@ public class CameraHelp
     /// </summary>
     public bool IsAPointInACamera(Camera cam, Vector3 wordPos)
     {
-        bool a = false;
-
         Vector3 viewPos = cam.WorldToViewportPoint(wordPos);
         // Rect.Contains uses only x and y, so points behind the camera can pass here; the z test
         // below excludes them.
-        a = new Rect(0, 0, 1, 1).Contains(viewPos);
+        bool a = new Rect(0, 0, 1, 1).Contains(viewPos);
        
         bool itInFront = false;
         // The viewport z is the distance along the view, so it is compared with the clip planes.
@@ -36,8 +34,7 @@ public class CameraHelp
             itInFront = true;
         }
 
-        bool isInFrustum = a && itInFront;
-        return isInFrustum;
+        return a && itInFront;
     }
 
     /// <summary>

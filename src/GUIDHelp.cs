@@ -34,8 +34,7 @@ using System;
         /// </summary>
         public string GetGUIDByRecursionFromExcludeStrList(List<string> _listExcludeStr = null)
         {
-            string bb = string.Empty;
-            bb = Guid.NewGuid().ToString("N");
+            string bb = Guid.NewGuid().ToString("N");
             if (_listExcludeStr != null && _listExcludeStr.Contains(bb))
             {
                 bb = GetGUIDByRecursionFromExcludeStrList(_listExcludeStr);

@@ -56,7 +56,6 @@ public class GridLayoutManager
         // A null callback keeps the previously set one.
         if (_callback_pRefeshItemData != null)
         {
-            callback_refeshItemData = null;
             callback_refeshItemData = _callback_pRefeshItemData;
         }
 

@@ -310,10 +310,9 @@ public class GridLayoutManager_abnormityItem
 		SerialedLoadImageHelp.Instance.ResetData ();
 		for(int i = 0; i < m_AllItemInfoList.Count; i++)
 		{
-			bool isHide = IsHide(m_AllItemInfoList[i]);
 			// Items out of range keep any object they already have; they are just left out of the
 			// showing list.
-			if(isHide == true)continue;
+			if(IsHide(m_AllItemInfoList[i]) == true)continue;
 
 			//本地没有就new
 			if(m_AllItemInfoList[i].gameObj == null){
@@ -371,8 +370,7 @@ public class GridLayoutManager_abnormityItem
     /// </summary>
     private void InitLayoutImageDataLoading()
     {
-        bool isInitLayoutLoadingEnded = InitLayoutLoadingEnded();
-        if (isInitLayoutLoadingEnded == false)
+        if (InitLayoutLoadingEnded() == false)
         {
             // The loop walks all items on each call, but only an item whose predecessor already
             // has an object is built, so items appear one at a time in order; image items continue
@@ -594,7 +592,7 @@ public class GridLayoutManager_abnormityItem
             }
         }
 
-        m_UIScrollView.content.sizeDelta = new Vector2(m_UIScrollView.content.sizeDelta.x, (float)scrollContentHeight);	
+        m_UIScrollView.content.sizeDelta = new Vector2(m_UIScrollView.content.sizeDelta.x, scrollContentHeight);	
         // RefreshItemList then builds or keeps only the items within range.
         RefreshItemList();
     }

@@ -26,11 +26,9 @@ using System.Text.RegularExpressions;
         /// <returns></returns>
         public bool IsRegularJsonStr(string jsonStr)
         {
-            bool isRegularJsonStr = false;
             // This only checks that "Success" appears, with "ErrorMsg" somewhere after it. Nothing
             // is parsed as JSON. A null string throws.
             Regex reg = new Regex(@".*?Success.*?ErrorMsg.*?");
-            isRegularJsonStr = reg.IsMatch(jsonStr);
-            return isRegularJsonStr;
+            return reg.IsMatch(jsonStr);
         }
     }

@@ -205,8 +205,7 @@ public class LoadSingleAssetHelp
                         byte[] _cachingCode = AssetDecryptTool.packXor_partByte(_assetLoader.GetBytes(), "assets.example");
                         // Encrypted bundles are XORed twice, the second time with the device
                         // identifier, so the cached file is tied to this device.
-                        byte[] _cached = AssetDecryptTool.packXor_partByte(_cachingCode, UnityEngine.SystemInfo.deviceUniqueIdentifier);
-                        _toCacheBytes = _cached;
+                        _toCacheBytes = AssetDecryptTool.packXor_partByte(_cachingCode, UnityEngine.SystemInfo.deviceUniqueIdentifier);
                     }
                     else
                     {

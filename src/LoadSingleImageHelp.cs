@@ -91,8 +91,7 @@ using LogicEngine.Managers;
         /// </summary>
         public IEnumerator WWW_loadImage_net(string loadPath)
         {
-            string filePath_www = loadPath;
-            using (WWW www = new WWW(filePath_www))
+            using (WWW www = new WWW(loadPath))
             {
                 yield return www;
                 if (www.error != null)

@@ -50,10 +50,7 @@ public class StringCodeCovertHelper
     public string Get_uft8NoBom(string _str)
     {
         Encoding utf8 = new UTF8Encoding(false);
-        byte[] bwriter;
-        bwriter = utf8.GetBytes(_str);
-        string result = utf8.GetString(bwriter);
-        return result;
+        return utf8.GetString(utf8.GetBytes(_str));
     }
 
     /// <summary>
@@ -63,9 +60,6 @@ public class StringCodeCovertHelper
     public string Get_uft8(string _str)
     {
         System.Text.UTF8Encoding u8 = new System.Text.UTF8Encoding();
-        byte[] writer;
-        writer = u8.GetBytes(_str);
-        string str = u8.GetString(writer);
-        return str;
+        return u8.GetString(u8.GetBytes(_str));
     }
 }

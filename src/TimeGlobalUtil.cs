@@ -38,14 +38,12 @@ public class TimeGlobalUtil
 
     public static long GetTimeMilliseconds(string time)
     {
-        long endTime = 0;
         System.DateTime dt_1970;
         // On a parse failure dt_1970 stays DateTime.MinValue and the result is 0.
         DateTime.TryParse(time, out dt_1970);
         // Counted from year 1, not 1970, so results are only comparable with values from this same
         // method.
-        endTime = Convert.ToInt64(new TimeSpan(dt_1970.Ticks).TotalMilliseconds);
-        return endTime;
+        return Convert.ToInt64(new TimeSpan(dt_1970.Ticks).TotalMilliseconds);
     }
 
     public static string GetTimeGap(long nowTimeSec, long endTimeSec)
@@ -60,8 +58,7 @@ public class TimeGlobalUtil
         int second = (int)(subTimeSec % 60);                   //相差的秒数
 
 
-        string timeGap = day + "天" + hour + "时" + minute + "分" + second + "秒";
-        return timeGap;
+        return day + "天" + hour + "时" + minute + "分" + second + "秒";
     }
     public static string GetTimeTransformation(string TimeMillisecond_str)
     {
@@ -69,16 +66,14 @@ public class TimeGlobalUtil
         long aa = long.Parse(TimeMillisecond_str);
         aa = aa < 0 ? 0 : aa;
         //得到总秒
-        long hh_sec = (long)(aa / 1000);
+        long hh_sec = aa / 1000;
         //得到具体时间 再格式化
         DateTime dt_1970 = System.DateTime.Parse(System.DateTime.Now.ToString("1970-01-01 00:00:00")).AddSeconds(hh_sec);
         // The base is treated as local time by Parse, so ToLocalTime shifts it by the local UTC
         // offset.
         dt_1970 = dt_1970.ToLocalTime();
 
-        string timeStr = dt_1970.Year + "-" + FillFoTwo(dt_1970.Month.ToString()) + "-" + FillFoTwo(dt_1970.Day.ToString()) + " " + FillFoTwo(dt_1970.Hour.ToString()) + ":" + FillFoTwo(dt_1970.Minute.ToString()) + ":" + FillFoTwo(dt_1970.Second.ToString());
-
-        return timeStr;
+        return dt_1970.Year + "-" + FillFoTwo(dt_1970.Month.ToString()) + "-" + FillFoTwo(dt_1970.Day.ToString()) + " " + FillFoTwo(dt_1970.Hour.ToString()) + ":" + FillFoTwo(dt_1970.Minute.ToString()) + ":" + FillFoTwo(dt_1970.Second.ToString());
     }
 
     public static string FillFoTwo(string str)
@@ -109,8 +104,7 @@ public class TimeGlobalUtil
 
     public static long GetTimeSeconds(string time)
     {
-        long reMilli = GetTimeMilliseconds(time);
-        return reMilli / 1000;
+        return GetTimeMilliseconds(time) / 1000;
     }
 
     /// <summary>
@@ -144,8 +138,7 @@ public class TimeGlobalUtil
         {
             return string.Empty;
         }
-        source = source.Replace(@"&gt;", ">").Replace(@"&lt;", "<");
-        return source;
+        return source.Replace(@"&gt;", ">").Replace(@"&lt;", "<");
     }
     /// <summary>
     /// 时间戳（秒，10位数）
@@ -178,7 +171,6 @@ public class TimeGlobalUtil
         DateTime dtTime = System.DateTime.Now;
         // Fields are not zero-padded, so the text length varies, and for example 1-11 and 11-1
         // give the same digits.
-        string str_dt = string.Format("{0}{1}{2}_{3}{4}{5}", dtTime.Year, dtTime.Month, dtTime.Day, dtTime.Hour, dtTime.Minute, dtTime.Second);
-        return str_dt;
+        return string.Format("{0}{1}{2}_{3}{4}{5}", dtTime.Year, dtTime.Month, dtTime.Day, dtTime.Hour, dtTime.Minute, dtTime.Second);
     }
 }

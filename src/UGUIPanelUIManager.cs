@@ -103,7 +103,6 @@ public class UGUIPanelUIManager
         // find the same panel.
         string name = namePath.Substring(namePath.LastIndexOf('/') + 1);
         
-        List<string> lk = new List<string>(dic_activityPanelUI.Keys);
         // Numbered copies such as "Bag_1" also count for "Bag", but "BagShop" does not.
         foreach(string iv in dic_activityPanelUI.Keys)
         {
@@ -170,11 +169,9 @@ public class UGUIPanelUIManager
     public GameObject UnfreezeUIPanel(string pureName)
     {
         GameObject result = null;
-        string sv = pureName;
-        
         foreach(string iv in dic_activityPanelUI.Keys)
         {
-            if(IsPanelKey(iv, sv) && dic_activityPanelUI[iv] != null)
+            if(IsPanelKey(iv, pureName) && dic_activityPanelUI[iv] != null)
             {
                 result = dic_activityPanelUI[iv];
                 
@@ -242,7 +239,6 @@ public class UGUIPanelUIManager
         // The trash list check stops the same key from being queued and removed twice.
         if(dic_activityPanelUI.ContainsKey(name) && !list_trashPanelUIName.Contains(name))
         {
-            GameObject upObj = dic_activityPanelUI[name];
             list_trashPanelUIName.Add(name);
             ResetActivetyPanelUI();
         }
@@ -279,9 +275,8 @@ public class UGUIPanelUIManager
             return null;
         }
         
-        GameObject obj = null;
         // The pool result is used straight away, so an unknown path throws at the next line.
-        obj = Pool.instance.GET_PARA_name(path, null, false);
+        GameObject obj = Pool.instance.GET_PARA_name(path, null, false);
         
         string newName = obj.name;
         

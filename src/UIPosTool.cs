@@ -80,10 +80,6 @@ public class UIPosTool
     /// <returns></returns>
     public Vector3 ScreenToUIWorldPos_overLay(Vector3 _spos,float _canvasScale, float _depth)
     {
-        Vector3 tempV3 = Vector3.zero;
-         
-         return new Vector3((_spos.x - Screen.width / 2f)/_canvasScale, (_spos.y - Screen.height / 2f)/_canvasScale, _depth){
-            z = _depth
-        };
+        return new Vector3((_spos.x - Screen.width / 2f)/_canvasScale, (_spos.y - Screen.height / 2f)/_canvasScale, _depth);
     }
 }

@@ -10,7 +10,6 @@ public static class _StringExtensions
     {
         name = name.Replace("(", string.Empty).Replace(")", string.Empty);
         string[] strArr = name.Split(',');
-        Vector3 _pos = new Vector3(float.Parse(strArr[0]), float.Parse(strArr[1]), float.Parse(strArr[2]));
-        return _pos;
+        return new Vector3(float.Parse(strArr[0]), float.Parse(strArr[1]), float.Parse(strArr[2]));
     }
 }

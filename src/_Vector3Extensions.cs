@@ -16,10 +16,9 @@ public static class _Vector3Extensions
 	/// </summary>
 	public static float MaxOfVector3(this Vector3 _v3)
 	{
-		List<float> tmp_list = new List<float>()
+		return new List<float>()
 		{
 			_v3.x , _v3.y , _v3.z
-		};
-		return tmp_list.Max();
+		}.Max();
 	}
 }

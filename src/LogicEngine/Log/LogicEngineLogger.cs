@@ -55,10 +55,8 @@ namespace LogicEngine.Log
             if (messageString == null)
                 return;
 
-            string logStr = string.Empty;
-
             // Logger format
-            logStr = formatMsg(logLevel, messageString, obj);
+            string logStr = formatMsg(logLevel, messageString, obj);
 
             switch (logLevel)
             {
@@ -102,7 +100,7 @@ namespace LogicEngine.Log
                     // object shows its type's full name.
                     if (obj.GetType().FullName != "System.String")
                     {
-                        warpInfo = obj.GetType().FullName.ToString();
+                        warpInfo = obj.GetType().FullName;
                     }
                     else
                     {

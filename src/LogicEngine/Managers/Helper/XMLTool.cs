@@ -265,7 +265,6 @@ namespace LogicEngine.Managers.Helper
             {
                 xmlDoc.Load(reader);
             }
-            XmlElement rootElement = xmlDoc.DocumentElement;
             XmlNodeList IPNodeList = xmlDoc.SelectSingleNode("Address").ChildNodes;
             foreach (XmlNode item in IPNodeList)
             {
@@ -376,10 +375,10 @@ namespace LogicEngine.Managers.Helper
 
                                         if (versionVoList[i].primary_key.IndexOf("kV") == -1)
                                         {
-                                            _temp_screenName = "0kV变电站"; ;
+                                            _temp_screenName = "0kV变电站";
                                         }
                                         else {
-                                            _temp_screenName = versionVoList[i].primary_key.Substring(0, versionVoList[i].primary_key.IndexOf("kV")) + "kV变电站"; ;
+                                            _temp_screenName = versionVoList[i].primary_key.Substring(0, versionVoList[i].primary_key.IndexOf("kV")) + "kV变电站";
                                         }
                                         
                                         CreateCustomNode(xmlDoc, parentNode, "screenType", _temp_screenName);
