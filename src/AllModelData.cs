@@ -47,13 +47,13 @@ public class AllModelData : MonoBehaviour {
 
         for (int j = 0; j < propModelList.Count; j++)
         {
-            Dictionary<string, GameObject> temp = new Dictionary<string, GameObject>();
+            Dictionary<string, GameObject> propDic = new Dictionary<string, GameObject>();
 
             for (int k = 0; k < propModelList[j].Count; k++)
             {
-                if (!temp.ContainsKey(propModelList[j][k].name))
+                if (!propDic.ContainsKey(propModelList[j][k].name))
                 {
-                    temp.Add(propModelList[j][k].name, propModelList[j][k]);
+                    propDic.Add(propModelList[j][k].name, propModelList[j][k]);
                 }
 
                 // Each prop is hidden even when its name is a duplicate and not stored in the
@@ -61,9 +61,9 @@ public class AllModelData : MonoBehaviour {
                 propModelList[j][k].gameObject.SetActive(false);
             }
             if (j == 0)
-                mPropModelDic.Add("baozha", temp);
+                mPropModelDic.Add("baozha", propDic);
             else if (j == 1)
-                mPropModelDic.Add("Bed", temp);
+                mPropModelDic.Add("Bed", propDic);
         }
     }
 
@@ -132,10 +132,10 @@ public class AllModelData : MonoBehaviour {
             List<string> listString = new List<string>(mPropModelDic[type].Keys);
             for (int i = 0; i < mPropModelDic[type].Count ; i++)
             {
-                 BoxCollider[] temp = mPropModelDic[type][listString[i]].gameObject.GetComponentsInChildren<BoxCollider>();
-                for (int k = 0; k < temp.Length; k++)
+                 BoxCollider[] colliders = mPropModelDic[type][listString[i]].gameObject.GetComponentsInChildren<BoxCollider>();
+                for (int k = 0; k < colliders.Length; k++)
                 {
-                    temp[k].enabled = hasEnable;
+                    colliders[k].enabled = hasEnable;
                 }
             }
         }

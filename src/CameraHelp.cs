@@ -25,7 +25,7 @@ public class CameraHelp
         Vector3 viewPos = cam.WorldToViewportPoint(wordPos);
         // Rect.Contains uses only x and y, so points behind the camera can pass here; the z test
         // below excludes them.
-        bool a = new Rect(0, 0, 1, 1).Contains(viewPos);
+        bool isInViewport = new Rect(0, 0, 1, 1).Contains(viewPos);
        
         bool itInFront = false;
         // The viewport z is the distance along the view, so it is compared with the clip planes.
@@ -34,7 +34,7 @@ public class CameraHelp
             itInFront = true;
         }
 
-        return a && itInFront;
+        return isInViewport && itInFront;
     }
 
     /// <summary>

@@ -34,11 +34,11 @@ using System;
         /// </summary>
         public string GetGUIDByRecursionFromExcludeStrList(List<string> _listExcludeStr = null)
         {
-            string bb = Guid.NewGuid().ToString("N");
-            if (_listExcludeStr != null && _listExcludeStr.Contains(bb))
+            string guid = Guid.NewGuid().ToString("N");
+            if (_listExcludeStr != null && _listExcludeStr.Contains(guid))
             {
-                bb = GetGUIDByRecursionFromExcludeStrList(_listExcludeStr);
+                guid = GetGUIDByRecursionFromExcludeStrList(_listExcludeStr);
             }
-            return bb;
+            return guid;
         }
     }

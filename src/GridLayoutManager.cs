@@ -374,12 +374,12 @@ public class GridLayoutManager
             int col = i % m_FiexdColumnCount;
             int row = i / m_FiexdColumnCount;
 
-            // positionCol holds the y coordinate and positionRow holds x. With the template at
-            // (0,-50), offset (120,110) and 3 columns, entry 7 is row 2, col 1, at (120,-270).
-            float positionCol = m_ItemBase_Clone.transform.localPosition.y - itemPosOffsizeValue.y * row;
-            float positionRow = m_ItemBase_Clone.transform.localPosition.x + itemPosOffsizeValue.x * col;
+            // With the template at (0,-50), offset (120,110) and 3 columns, entry 7 is row 2, col 1,
+            // at (120,-270).
+            float positionY = m_ItemBase_Clone.transform.localPosition.y - itemPosOffsizeValue.y * row;
+            float positionX = m_ItemBase_Clone.transform.localPosition.x + itemPosOffsizeValue.x * col;
 
-            m_AllItemInfoList[i].localpostion = new Vector2(positionRow, positionCol);
+            m_AllItemInfoList[i].localpostion = new Vector2(positionX, positionY);
 
             m_space_row = itemPosOffsizeValue.y - m_ItemBase_Clone.GetComponent<RectTransform>().sizeDelta.y;
             m_space_col = itemPosOffsizeValue.y - m_ItemBase_Clone.GetComponent<RectTransform>().sizeDelta.y;
@@ -407,10 +407,10 @@ public class GridLayoutManager
             int col = i % m_FiexdColumnCount;
             int row = i / m_FiexdColumnCount;
 
-            float positionCol = m_ItemBase_Clone.transform.localPosition.y - itemPosOffsizeValue.y * row;
-            float positionRow = m_ItemBase_Clone.transform.localPosition.x + itemPosOffsizeValue.x * col;
+            float positionY = m_ItemBase_Clone.transform.localPosition.y - itemPosOffsizeValue.y * row;
+            float positionX = m_ItemBase_Clone.transform.localPosition.x + itemPosOffsizeValue.x * col;
 
-            m_AllItemInfoList[i].localpostion = new Vector2(positionRow, positionCol);
+            m_AllItemInfoList[i].localpostion = new Vector2(positionX, positionY);
             if (i == m_AllItemInfoList.Count - 1)
             {
                 // m_space_row is not recomputed here; it keeps the value set by the last

@@ -256,20 +256,20 @@ public class GridLayoutManager_abnormityItem
 
             if (m_UIScrollView != null)
             {
-                RectTransform mScrollRect = scrollPanel.GetComponent<RectTransform>();
-                if (mScrollRect != null)
+                RectTransform viewPortRT = scrollPanel.GetComponent<RectTransform>();
+                if (viewPortRT != null)
                 {
                     // The band is a full panel height above and below the panel centre; IsHide
                     // widens it by another half height. For a panel at y 0 with height 400, items
                     // between -600 and 600 count as visible.
                     m_TopBound = scrollPanel.transform.localPosition.y +
-                                 mScrollRect.sizeDelta.y;
+                                 viewPortRT.sizeDelta.y;
 
                     m_BottomBound = scrollPanel.transform.localPosition.y -
-                                    mScrollRect.sizeDelta.y;
+                                    viewPortRT.sizeDelta.y;
 
-                    UGUIEventTriggerListener.Get(mScrollRect.gameObject).OnBenginDrag = OnBeginDrag;
-                    UGUIEventTriggerListener.Get(mScrollRect.gameObject).OnEndDraging = OnEndDrag;
+                    UGUIEventTriggerListener.Get(viewPortRT.gameObject).OnBenginDrag = OnBeginDrag;
+                    UGUIEventTriggerListener.Get(viewPortRT.gameObject).OnEndDraging = OnEndDrag;
                 }
             }
         }
@@ -604,24 +604,24 @@ public class GridLayoutManager_abnormityItem
     /// <returns></returns>
     private bool IsHide(ItemInfo pItemInfo)
 	{
-        bool b = false;
+        bool isHide = false;
 		// Item y in panel space, found by adding the content scroll offset to the item's layout
 		// position.
 		float _checkY = pItemInfo.localpostion.y + m_UIScrollView.content.transform.localPosition.y;
 
-        RectTransform mScrollRect = scrollPanel.GetComponent<RectTransform>();
+        RectTransform viewPortRT = scrollPanel.GetComponent<RectTransform>();
 
-        if (_checkY < m_TopBound + mScrollRect.sizeDelta.y / 2 &&
-            _checkY > m_BottomBound - mScrollRect.sizeDelta.y / 2)
+        if (_checkY < m_TopBound + viewPortRT.sizeDelta.y / 2 &&
+            _checkY > m_BottomBound - viewPortRT.sizeDelta.y / 2)
         {
-            b = false;
+            isHide = false;
         }
         else
         {
-            b = true;
+            isHide = true;
         }
 
-        return b;
+        return isHide;
 	}
 
     /// <summary>

@@ -31,7 +31,7 @@ using LogicEngine.Managers;
 
         }
 
-        public void Cancel_Callback_LoadAsset_bundle()
+        public void Cancel_Callback_LoadImage()
         {
             if (ins_Task_coroutine != null)
             {

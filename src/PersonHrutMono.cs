@@ -10,12 +10,12 @@ public class PersonHrutMono : MonoBehaviour {
 
     void Start()
     {
-        GameObject temp = GameObject.Find("TargetCenter");
+        GameObject targetCenter = GameObject.Find("TargetCenter");
         // The camera target is moved under the casualty mesh at world origin with zero local
         // rotation.
-        temp.transform.SetParent(mManMeshGo.transform);
-        temp.transform.position = Vector3.zero;
-        temp.transform.localEulerAngles = Vector3.zero;
+        targetCenter.transform.SetParent(mManMeshGo.transform);
+        targetCenter.transform.position = Vector3.zero;
+        targetCenter.transform.localEulerAngles = Vector3.zero;
 
         // Clicking is only wired up once the fall animation has finished, using that clip's length
         // as the delay.

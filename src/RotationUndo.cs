@@ -7,14 +7,14 @@ public class RotationUndo : ContextUndo
     /// Unity's == treats destroyed Transforms as null.
     /// </summary>
     private Transform m_objTran;
-    private Quaternion Form;
+    private Quaternion From;
     private Quaternion To;
 
-    public RotationUndo(UnReOpreateContent _insUnReOpreateContent, Quaternion form, Quaternion to)
+    public RotationUndo(UnReOpreateContent _insUnReOpreateContent, Quaternion from, Quaternion to)
         : base(_insUnReOpreateContent)
     {
         ins_UnReOpreateContent = _insUnReOpreateContent;
-        Form = form;
+        From = from;
         To = to;
         m_objTran = ins_UnReOpreateContent.GetCurrent_m_obj();
     }
@@ -42,14 +42,14 @@ public class RotationUndo : ContextUndo
     {
         if (m_objTran != null)
         {
-            m_objTran.rotation = Form;
+            m_objTran.rotation = From;
         }
         else
         {
             m_objTran = ins_UnReOpreateContent.GetCurrent_m_obj();
             if (m_objTran)
             {
-                m_objTran.rotation = Form;
+                m_objTran.rotation = From;
             }
         }
     }

@@ -7,14 +7,14 @@ public class ScaleUndo : ContextUndo
     /// Unity's == treats destroyed Transforms as null.
     /// </summary>
     private Transform m_objTran;
-    private Vector3 Form;
+    private Vector3 From;
     private Vector3 To;
 
-    public ScaleUndo(UnReOpreateContent _insUnReOpreateContent, Vector3 form, Vector3 to)
+    public ScaleUndo(UnReOpreateContent _insUnReOpreateContent, Vector3 from, Vector3 to)
         : base(_insUnReOpreateContent)
     {
         ins_UnReOpreateContent = _insUnReOpreateContent;
-        Form = form;
+        From = from;
         To = to;
         m_objTran = ins_UnReOpreateContent.GetCurrent_m_obj();
     }
@@ -43,14 +43,14 @@ public class ScaleUndo : ContextUndo
     {
         if (m_objTran != null)
         {
-            m_objTran.localScale = Form;
+            m_objTran.localScale = From;
         }
         else
         {
             m_objTran = ins_UnReOpreateContent.GetCurrent_m_obj();
             if (m_objTran)
             {
-                m_objTran.localScale = Form;
+                m_objTran.localScale = From;
             }
         }
     }

@@ -71,7 +71,7 @@ using LogicEngine.Factorys;
         {
             if (cur_insLoadSingleImageHelp != null)
             {
-                cur_insLoadSingleImageHelp.Cancel_Callback_LoadAsset_bundle();
+                cur_insLoadSingleImageHelp.Cancel_Callback_LoadImage();
             }
         }
 

@@ -38,7 +38,7 @@ public class StringCodeCovertHelper
     /// <param name="str"></param>
     /// <param name="encoding"></param>
     /// <returns></returns>
-    public string UrlDecode_UnEscapeUR(string str, System.Text.Encoding encoding)
+    public string UrlDecode_UnEscapeURL(string str, System.Text.Encoding encoding)
     {
         return WWW.UnEscapeURL(str, encoding);
     }
@@ -47,7 +47,7 @@ public class StringCodeCovertHelper
     /// Encodes and decodes in one pass. GetBytes never writes a BOM, so the false flag only changes
     /// GetPreamble. Lone surrogates come back as U+FFFD.
     /// </summary>
-    public string Get_uft8NoBom(string _str)
+    public string Get_utf8NoBom(string _str)
     {
         Encoding utf8 = new UTF8Encoding(false);
         return utf8.GetString(utf8.GetBytes(_str));
@@ -57,7 +57,7 @@ public class StringCodeCovertHelper
     /// Same round trip with the default UTF8Encoding. The result is equal to the input for
     /// well-formed text.
     /// </summary>
-    public string Get_uft8(string _str)
+    public string Get_utf8(string _str)
     {
         System.Text.UTF8Encoding u8 = new System.Text.UTF8Encoding();
         return u8.GetString(u8.GetBytes(_str));

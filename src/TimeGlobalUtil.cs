@@ -38,12 +38,12 @@ public class TimeGlobalUtil
 
     public static long GetTimeMilliseconds(string time)
     {
-        System.DateTime dt_1970;
-        // On a parse failure dt_1970 stays DateTime.MinValue and the result is 0.
-        DateTime.TryParse(time, out dt_1970);
+        System.DateTime dateTime;
+        // On a parse failure dateTime stays DateTime.MinValue and the result is 0.
+        DateTime.TryParse(time, out dateTime);
         // Counted from year 1, not 1970, so results are only comparable with values from this same
         // method.
-        return Convert.ToInt64(new TimeSpan(dt_1970.Ticks).TotalMilliseconds);
+        return Convert.ToInt64(new TimeSpan(dateTime.Ticks).TotalMilliseconds);
     }
 
     public static string GetTimeGap(long nowTimeSec, long endTimeSec)
@@ -63,17 +63,17 @@ public class TimeGlobalUtil
     public static string GetTimeTransformation(string TimeMillisecond_str)
     {
         // Throws on text that is not an integer; negative milliseconds are clamped to zero.
-        long aa = long.Parse(TimeMillisecond_str);
-        aa = aa < 0 ? 0 : aa;
+        long milliseconds = long.Parse(TimeMillisecond_str);
+        milliseconds = milliseconds < 0 ? 0 : milliseconds;
         //得到总秒
-        long hh_sec = aa / 1000;
+        long totalSeconds = milliseconds / 1000;
         //得到具体时间 再格式化
-        DateTime dt_1970 = System.DateTime.Parse(System.DateTime.Now.ToString("1970-01-01 00:00:00")).AddSeconds(hh_sec);
+        DateTime dateTime = System.DateTime.Parse(System.DateTime.Now.ToString("1970-01-01 00:00:00")).AddSeconds(totalSeconds);
         // The base is treated as local time by Parse, so ToLocalTime shifts it by the local UTC
         // offset.
-        dt_1970 = dt_1970.ToLocalTime();
+        dateTime = dateTime.ToLocalTime();
 
-        return dt_1970.Year + "-" + FillFoTwo(dt_1970.Month.ToString()) + "-" + FillFoTwo(dt_1970.Day.ToString()) + " " + FillFoTwo(dt_1970.Hour.ToString()) + ":" + FillFoTwo(dt_1970.Minute.ToString()) + ":" + FillFoTwo(dt_1970.Second.ToString());
+        return dateTime.Year + "-" + FillFoTwo(dateTime.Month.ToString()) + "-" + FillFoTwo(dateTime.Day.ToString()) + " " + FillFoTwo(dateTime.Hour.ToString()) + ":" + FillFoTwo(dateTime.Minute.ToString()) + ":" + FillFoTwo(dateTime.Second.ToString());
     }
 
     public static string FillFoTwo(string str)

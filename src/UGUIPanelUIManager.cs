@@ -104,11 +104,11 @@ public class UGUIPanelUIManager
         string name = namePath.Substring(namePath.LastIndexOf('/') + 1);
         
         // Numbered copies such as "Bag_1" also count for "Bag", but "BagShop" does not.
-        foreach(string iv in dic_activityPanelUI.Keys)
+        foreach(string key in dic_activityPanelUI.Keys)
         {
             if(includeHide)
             {
-                if(IsPanelKey(iv, name) && dic_activityPanelUI[iv] != null)
+                if(IsPanelKey(key, name) && dic_activityPanelUI[key] != null)
                 {
                     return true;
                 }
@@ -117,7 +117,7 @@ public class UGUIPanelUIManager
             {
                 // A panel that is frozen by FreezeHideUIPanel is inactive, so it only counts when
                 // includeHide is true.
-                if(IsPanelKey(iv, name) && dic_activityPanelUI[iv] != null && dic_activityPanelUI[iv].activeSelf)
+                if(IsPanelKey(key, name) && dic_activityPanelUI[key] != null && dic_activityPanelUI[key].activeSelf)
                 {
                     return true;
                 }
@@ -169,11 +169,11 @@ public class UGUIPanelUIManager
     public GameObject UnfreezeUIPanel(string pureName)
     {
         GameObject result = null;
-        foreach(string iv in dic_activityPanelUI.Keys)
+        foreach(string key in dic_activityPanelUI.Keys)
         {
-            if(IsPanelKey(iv, pureName) && dic_activityPanelUI[iv] != null)
+            if(IsPanelKey(key, pureName) && dic_activityPanelUI[key] != null)
             {
-                result = dic_activityPanelUI[iv];
+                result = dic_activityPanelUI[key];
                 
                 if(result != null)
                 {
@@ -206,9 +206,9 @@ public class UGUIPanelUIManager
     /// <param name="path">ui路径</param>
     /// <param name="localPos">初始坐标</param>
     /// <returns></returns>
-    public GameObject ShowUIPanel(string name, Vector3 localPos, bool _scaleOneUnit = true)
+    public GameObject ShowUIPanel(string path, Vector3 localPos, bool _scaleOneUnit = true)
     {
-        return _showUIPanel(name, localPos, _scaleOneUnit);
+        return _showUIPanel(path, localPos, _scaleOneUnit);
     }
     
     
@@ -251,13 +251,13 @@ public class UGUIPanelUIManager
     public bool ExsistAnySystemToQuitPanel()
     {
         bool result = false;
-        List<GameObject> _trashList = new List<GameObject>(dic_activityPanelUI.Values);
-        for(int i = 0; i < _trashList.Count; i++)
+        List<GameObject> _panelList = new List<GameObject>(dic_activityPanelUI.Values);
+        for(int i = 0; i < _panelList.Count; i++)
         {
-            if(_trashList[i] != null)
+            if(_panelList[i] != null)
             {
                 // A panel without PanelUI_Base is not a system quit panel.
-                scri_PanelUI_Base = _trashList[i].GetComponent<PanelUI_Base>();
+                scri_PanelUI_Base = _panelList[i].GetComponent<PanelUI_Base>();
                 if(scri_PanelUI_Base != null && scri_PanelUI_Base.isSystemQuit)
                 {
                     result = true;

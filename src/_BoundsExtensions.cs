@@ -17,13 +17,13 @@ public static class _BoundsExtensions
 	/// </summary>
 	public static Bounds GetBounds(this List<Vector3> vertices)
 	{
-		float xDist = vertices.Min(p => p.x);
+		float xMin = vertices.Min(p => p.x);
 		float xMax = vertices.Max(p => p.x);
-		float yDist = vertices.Min(p => p.y);
+		float yMin = vertices.Min(p => p.y);
 		float yMax = vertices.Max(p => p.y);
-		float zDist = vertices.Min(p => p.z);
+		float zMin = vertices.Min(p => p.z);
 		float zMax = vertices.Max(p => p.z);
-		Vector3 min = new Vector3(xDist, yDist, zDist);
+		Vector3 min = new Vector3(xMin, yMin, zMin);
 		Vector3 max = new Vector3(xMax, yMax, zMax);
 		// actual center of mesh is the center of min and max
 		Vector3 center = (max + min)*0.5f;
@@ -32,13 +32,13 @@ public static class _BoundsExtensions
 	}
 	public static Bounds GetBounds(this Vector3[] vertices)
 	{
-		float xDist = vertices.Min(p => p.x);
+		float xMin = vertices.Min(p => p.x);
 		float xMax = vertices.Max(p => p.x);
-		float yDist = vertices.Min(p => p.y);
+		float yMin = vertices.Min(p => p.y);
 		float yMax = vertices.Max(p => p.y);
-		float zDist = vertices.Min(p => p.z);
+		float zMin = vertices.Min(p => p.z);
 		float zMax = vertices.Max(p => p.z);
-		Vector3 min = new Vector3(xDist, yDist, zDist);
+		Vector3 min = new Vector3(xMin, yMin, zMin);
 		Vector3 max = new Vector3(xMax, yMax, zMax);
 		Vector3 center = (max + min)*0.5f;
 		Vector3 size = (max - min);

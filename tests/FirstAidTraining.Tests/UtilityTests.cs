@@ -35,8 +35,8 @@ public class UtilityTests
     {
         string escaped = StringCodeCovertHelper.Instance.UrlEncode_EscapeURL("中文 a&b", Encoding.UTF8);
         Assert.DoesNotContain(" ", escaped);
-        Assert.Equal("中文 a&b", StringCodeCovertHelper.Instance.UrlDecode_UnEscapeUR(escaped, Encoding.UTF8));
-        Assert.Equal("中文", StringCodeCovertHelper.Instance.Get_uft8NoBom("中文"));
+        Assert.Equal("中文 a&b", StringCodeCovertHelper.Instance.UrlDecode_UnEscapeURL(escaped, Encoding.UTF8));
+        Assert.Equal("中文", StringCodeCovertHelper.Instance.Get_utf8NoBom("中文"));
 
         Assert.True(JsonHelp.instance.IsRegularJsonStr("{\"Success\":true,\"ErrorMsg\":\"\"}"));
         Assert.False(JsonHelp.instance.IsRegularJsonStr("{\"ErrorMsg\":\"\",\"Success\":true}"));
