@@ -20,7 +20,7 @@ public class BaoZhaAnimtion : MonoBehaviour {
         // longer playing.
         if (!anim.IsPlaying("Take 001") && hasPlay)
         {
-            UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/WaysToTransmitPanel", Vector3.zero, true);
+            UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_WaysToTransmit, Vector3.zero, true);
             hasPlay = false;
         }
     }

@@ -101,7 +101,7 @@ public class CallHospitalMono : PanelUI_Base
         else if (mTopLabel.text.Equals("120"))
         {
             // The score panel is opened before this panel closes itself.
-            UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/FinishTaskScorePanel", Vector3.zero, true);
+            UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_FinishScore, Vector3.zero, true);
             call_back_closeSelf(selfKeyName);
         }
         else if (mTopLabel.text.Equals("122"))

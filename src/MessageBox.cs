@@ -10,7 +10,7 @@ public class MessageBox
 	public static void showTips(string text)
 	{
 		// A new tips panel opens for each call. Its prefab must carry a CapTips component.
-		GameObject go = UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/UP_ShowTips", new Vector3(0, 0, 0));
+		GameObject go = UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.UP_Msg, Vector3.zero);
 		CapTips captips = go.GetComponent<CapTips>();
 		captips.SetValueText(text);
 	}

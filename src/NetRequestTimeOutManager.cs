@@ -97,7 +97,7 @@ public partial class NetRequestTimeOutManager
                     isSoleSureTypeMode = true;
                 }
 
-                GameObject pb = UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/Pop_TipUI/NetAbnormity/PopPanel_tip_select", true);
+                GameObject pb = UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.PopPanel_tip_select, true);
                 TipBoard_select script_tipInfo = pb.GetComponent<TipBoard_select>();
                 // This is written before the null check below, so a prefab without TipBoard_select
                 // fails here rather than being skipped.

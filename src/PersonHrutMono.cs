@@ -26,7 +26,7 @@ public class PersonHrutMono : MonoBehaviour {
     void AddEventListenToPeopClick()
     {
         UGUIEventTriggerListener.Get(mManMeshGo).onClick = OnPeopleClick;
-        _CheckInjuryPanel = UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/CheckInjuryPanel", true);
+        _CheckInjuryPanel = UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_CheckInjuryUI, true);
     }
 
     void OnPeopleClick(GameObject go)
@@ -44,6 +44,6 @@ public class PersonHrutMono : MonoBehaviour {
 
     void ShowUnderstandingPanel()
     {
-        UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/UnderstandingPanel", Vector3.zero, true);
+        UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_UnderstandingUI, Vector3.zero, true);
     }
 }

@@ -37,7 +37,7 @@ public class PersonNextMono : PanelUI_Base {
             _Singleton<ScoreSingleManager>.Instance.ChoseWroneScroe();
         }
 
-        UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/WaysToTransmitPanel", Vector3.zero, true);
+        UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_WaysToTransmit, Vector3.zero, true);
 
         call_back_closeSelf(selfKeyName);
     }
@@ -45,7 +45,7 @@ public class PersonNextMono : PanelUI_Base {
     void OnNotUnderstandClick(GameObject go)
     {
         // Going on to the splint step costs nothing.
-        Facade.Instance.SendNotification("REQUEST_NextBandage");
+        Facade.Instance.SendNotification(MainNotes.REQUEST_Bandage);
         call_back_closeSelf(selfKeyName);
     }
 
@@ -61,7 +61,7 @@ public class PersonNextMono : PanelUI_Base {
                 _Singleton<ScoreSingleManager>.Instance.ChoseWroneScroe();
             }
 
-            UGUIPanelUIManager.instance.ShowUIPanel("Prefabs/PanelUI/UI_Panel/WaysToTransmitPanel", Vector3.zero, true);
+            UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_WaysToTransmit, Vector3.zero, true);
             return;
         }
         else if(mSelectPerson == SelectPersonHrutType.PersonWrong)
@@ -71,7 +71,7 @@ public class PersonNextMono : PanelUI_Base {
 
         // The casualty script is turned off before the splint step is requested.
         AllModelData.instance.FromNameToGetObjcet("zhuiloushoushang").GetComponent<PersonHrutMono>().enabled = false;
-        Facade.Instance.SendNotification("REQUEST_NextBandage");
+        Facade.Instance.SendNotification(MainNotes.REQUEST_Bandage);
         call_back_closeSelf(selfKeyName);
 
     }
