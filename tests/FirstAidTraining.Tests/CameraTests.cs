@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// J20 cameras and J26 bounds
+// The cameras and the bounds
 public class CameraTests
 {
     public CameraTests()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J21: the virtualised list and the stacked list of texts and pictures
+// The virtualised list and the stacked list of texts and pictures
 public class ListTests
 {
     readonly GameObject m_view;

@@ -7,7 +7,7 @@ using LogicEngine.Managers.Helper;
 using UnityEngine;
 using Xunit;
 
-// J22-J24: pictures, bundles with their cache, and the XML files
+// Pictures, bundles with their cache, and the XML files
 public class LoaderTests : System.IDisposable
 {
     readonly string m_dir = Directory.CreateTempSubdirectory().FullName;

@@ -10,7 +10,7 @@ using NetProtocol;
 using UnityEngine;
 using Xunit;
 
-// J2-J5: the link to the game server, its watchdog, timed requests, quitting and the background
+// The link to the game server, its watchdog, timed requests, quitting and the background
 public class NetTests : IDisposable
 {
     readonly GameServer m_server = new GameServer(0);

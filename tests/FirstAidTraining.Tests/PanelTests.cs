@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J12-J19: the call pad, the score, prompts, tips, the delayed panel, the panel manager, the scene log and the models
+// The call pad, the score, prompts, tips, the delayed panel, the panel manager, the scene log and the models
 public class PanelTests
 {
     public PanelTests()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J1 and J6-J11: from the boot through the training and the transport choice to the call
+// From the boot through the training and the transport choice to the call
 public class TrainingTests
 {
     [Fact]

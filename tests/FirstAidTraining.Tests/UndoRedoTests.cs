@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// J25: undo and redo of moves, turns and scales on an object found by its unique name
+// Undo and redo of moves, turns and scales on an object found by its unique name
 public class UndoRedoTests
 {
     public UndoRedoTests()

@@ -4,7 +4,7 @@ using LogicEngine.Log;
 using UnityEngine;
 using Xunit;
 
-// J27: the utilities
+// The utilities
 public class UtilityTests
 {
     public UtilityTests()
