@@ -74,5 +74,5 @@ public class MainMediator : Mediator
     /// </summary>
     public GameObject _NextPersonPanel;
     public GameObject _BandagePersonPanel;
-    public GameObject _BandageNextMono;
+    public GameObject _BandageNextPanel;
 }

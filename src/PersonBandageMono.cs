@@ -27,7 +27,7 @@ public class PersonBandageMono : PanelUI_Base
 
         // The panel is stored on the mediator so SelectModelForPerson can find the list of chosen
         // items.
-        ins_MainMediator._BandageNextMono = UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_BandageNext, Vector3.zero, true);
+        ins_MainMediator._BandageNextPanel = UGUIPanelUIManager.instance.ShowUIPanel(ResConfig.Panel_BandageNext, Vector3.zero, true);
         AllModelData.instance.GetPropListObject("baozha", "SelectModelForPerson");
 
         call_back_closeSelf(selfKeyName);

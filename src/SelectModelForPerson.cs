@@ -39,7 +39,7 @@ public class SelectModelForPerson : MonoBehaviour {
         {
             ins_MainMediator = Facade.Instance.RetrieveMediator(MainMediator.NAME) as MainMediator;
 
-            mNextMono = ins_MainMediator._BandageNextMono.GetComponent<BandageNextMono>();
+            mNextMono = ins_MainMediator._BandageNextPanel.GetComponent<BandageNextMono>();
 
         }
     }
